@@ -1,0 +1,100 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Escape : InteractableObject
+{
+	public int keyID;
+	public string escapeDialogueKey;
+	public string helicopterNearbyDialogueKey;
+	public string emptyDialogueKey;
+	Fader fade;
+	bool fadeDone;
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		this.fade = GameObject.Find("Canvas").transform.Find("Screen Fade").GetComponent<Fader>();
+	}
+
+	public override void Interact()
+	{
+		// Escape is open from helpHour through the next hour, but in that second hour only until
+		// helpMin. For example, with helpHour 3 and helpMin 20, 3:59 and 4:20 pass and 4:21 fails.
+		int hour = SingletonTemplate<GameManager>.Instance.hours;
+		float min = SingletonTemplate<GameManager>.Instance.mins;
+		int hourNow = SingletonTemplate<GameManager>.Instance.helpHour;
+		int minNow = SingletonTemplate<GameManager>.Instance.helpMin;
+
+		// Is the heli close enough?
+		if (hour >= hourNow && hour <= hourNow + 1)
+		{
+			// Within the same hr or second hr and also minutes are less 
+			if(hour == hourNow || min <= minNow)
+			{
+				// Player has the key
+				if (CharacterManager.instance.inventory.HasItem(keyID))
+				{
+					StartCoroutine(EndGame());
+				}
+                else
+                {
+                    SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(helicopterNearbyDialogueKey));
+                }
+				// Return keeps an in-window visit from also showing the empty message.
+				return;
+			}
+		}
+        // Heli too far, show empty message
+        SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(emptyDialogueKey));
+	}
+
+	IEnumerator EndGame()
+	{
+		// Fade out screen
+		fade.FadeOut();
+		// Waits for the fade plus 0.8s so the escape dialogue opens on a dark screen.
+		yield return new WaitForSeconds(fade.fadeTime + 0.8f);
+
+		SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(escapeDialogueKey));
+		// Credits start only after the player has closed the escape dialogue.
+		while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+		{
+			yield return null;
+		}
+
+		SingletonTemplate<GameManager>.Instance.EndCredits();
+	}
+
+	IEnumerator ChangeScene()
+	{
+		fade.fadeTime = 2f;
+		// Fade out screen
+		fade.FadeOut();
+		SingletonTemplate<GameManager>.Instance.Pause();
+		yield return new WaitForSeconds(fade.fadeTime + 0.8f);
+
+		fadeDone = true;
+
+		SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(escapeDialogueKey));
+	}
+
+	#region Outline
+
+	public override void Glow()
+	{
+		sRenderer.material.SetFloat("_IsGlowable", 1);
+		Color color = new Color(255f/255f, 240f/255f, 0f/255f, 255f/255f);
+		sRenderer.material.SetColor("_GlowColor", color);
+	}
+
+	public override void Unglow()
+	{
+		sRenderer.material.SetFloat("_IsGlowable", 0);
+		Color color = new Color(0f/255f, 255f/255f, 0f/255f, 0f/255f);
+		sRenderer.material.SetColor("_GlowColor", color);
+	}
+
+	#endregion
+}

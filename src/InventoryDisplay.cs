@@ -1,0 +1,112 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InventoryDisplay : MonoBehaviour
+{
+	public Text itemName;
+
+	public Image itemDisplay;
+
+	public Transform useButton;
+
+	public Inventory inventory;
+
+	public Slot[] slots;
+
+	private Slot selected;
+
+	private AudioSource audioSource;
+
+	private void Awake()
+	{
+		audioSource = GetComponent<AudioSource>();
+	}
+
+	private void Start()
+	{
+		base.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Ignores its argument and re-applies the current selection through the Slot overload.
+	/// </summary>
+	public void Select(object obj)
+	{
+		if (selected != null)
+		{
+			Select(selected);
+		}
+	}
+
+	public void Activate()
+	{
+		base.gameObject.SetActive(true);
+		// Reset everything first so items gone since the last opening don't linger.
+		Slot[] array = slots;
+		foreach (Slot slot in array)
+		{
+			slot.Clear();
+		}
+		itemName.text = string.Empty;
+		itemDisplay.sprite = null;
+		itemDisplay.enabled = false;
+		useButton.gameObject.SetActive(false);
+		List<ItemBase> items = inventory.GetItems();
+		for (int j = 0; j < items.Count; j++)
+		{
+			// Skips null or destroyed items; an item fills every slot whose key matches.
+			if ((bool)items[j])
+			{
+				for (int k = 0; k < slots.Length; k++)
+				{
+					if (items[j].itemNameKey == slots[k].itemNameKey)
+					{
+						slots[k].AddItem(items[j]);
+					}
+				}
+			}
+		}
+		SingletonTemplate<AudioManager>.Instance.PlaySFX("inventory_open");
+	}
+
+	public void DeActivate()
+	{
+		base.gameObject.SetActive(false);
+		SingletonTemplate<AudioManager>.Instance.PlaySFX("inventory_close");
+	}
+
+	public void Use()
+	{
+		selected.Use();
+		// An emptied item leaves the inventory and the details panel resets.
+		if (selected.item.IsEmpty())
+		{
+			inventory.RemoveItem(selected.item);
+			selected.Clear();
+			itemName.text = string.Empty;
+			itemDisplay.sprite = null;
+			itemDisplay.enabled = false;
+			useButton.gameObject.SetActive(false);
+			selected = null;
+		}
+	}
+
+	public void Select(Slot slot)
+	{
+		// Empty slots keep the current selection.
+		if (!slot.IsEmpty())
+		{
+			if ((bool)selected)
+			{
+				selected.DeSelect();
+			}
+			selected = slot;
+			itemName.text = selected.item.itemName;
+			itemDisplay.sprite = selected.item.sprite;
+			itemDisplay.enabled = true;
+			useButton.gameObject.SetActive(true);
+			selected.Select();
+		}
+	}
+}

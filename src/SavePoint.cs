@@ -1,0 +1,58 @@
+using System.Collections;
+using UnityEngine;
+
+public class SavePoint : InteractableObject
+{
+    public Sprite glowSprite;
+	Sprite originalSprite;
+
+	protected override void Awake()
+	{
+		base.Awake();
+
+		// The starting sprite is kept so Unglow can restore it.
+		sRenderer = this.GetComponent<SpriteRenderer>();
+		originalSprite = sRenderer.sprite;
+	}
+
+	public override void Interact()
+	{
+		StartCoroutine(InteractCoroutine());
+	}
+
+	IEnumerator InteractCoroutine()
+	{
+        SingletonTemplate<GameManager>.Instance.Pause();
+
+        // Save
+        string path = Application.persistentDataPath + "save.dat";
+        // The whole game state comes from GameManager.SaveModel.
+        SaveLoadManager.Save(path, SingletonTemplate<GameManager>.Instance.SaveModel() );
+
+        SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_special");
+
+		SingletonTemplate<Notification>.Instance.Notify(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText("save")[0], false);
+
+        // Stays paused until the save notification closes.
+        while (SingletonTemplate<Notification>.Instance.gameObject.activeSelf == true)
+		{
+			yield return new WaitForEndOfFrame();
+		}	
+
+		SingletonTemplate<GameManager>.Instance.UnPause();
+	}
+
+	#region Outline
+
+	public override void Glow()
+	{
+		sRenderer.sprite = glowSprite;
+	}
+
+	public override void Unglow()
+	{
+		sRenderer.sprite = originalSprite;
+	}
+
+	#endregion
+}

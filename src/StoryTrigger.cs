@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows a localized story line the first time the player enters the collider.
+/// </summary>
+public class StoryTrigger : MonoBehaviour
+{
+    public string storyKey;
+    public bool triggered;
+
+    private void OnTriggerEnter2D(Collider2D other)
+    {
+        // Once triggered it never shows again until LoadModel sets the flag back.
+        if (!other.CompareTag("Player") || triggered)
+            return;
+
+        SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(storyKey));
+        triggered = true;
+    }
+
+    public StoryTriggerModel SaveModel()
+    {
+        // Always writes true, whatever the current state.
+        return new StoryTriggerModel()
+        {
+            triggered = true
+        };
+    }
+
+    public void LoadModel(StoryTriggerModel model)
+    {
+        triggered = model.triggered;
+    }
+
+    [System.Serializable]
+    public struct StoryTriggerModel
+    {
+        public bool triggered;
+    }
+}
