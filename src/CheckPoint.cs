@@ -26,15 +26,13 @@ public class CheckPoint : SingletonTemplate<CheckPoint>
 
     public void SaveCheckpoint()
     {
-        // No separator is inserted, so the file sits beside the data folder with its name glued
-        // on.
-        string savePath = Application.persistentDataPath + "checkpoint.dat";
+        string savePath = System.IO.Path.Combine(Application.persistentDataPath, "checkpoint.dat");
         SaveLoadManager.Save(savePath, GameManager.Instance.SaveModel());
     }
 
     public void LoadCheckpoint()
     {
-        string loadPath = Application.persistentDataPath + "checkpoint.dat";
+        string loadPath = System.IO.Path.Combine(Application.persistentDataPath, "checkpoint.dat");
 
         // LoadScene takes effect at the end of the frame, so the model is applied to the objects
         // that exist now.

@@ -96,6 +96,10 @@ public class GameManager : SingletonTemplate<GameManager>
 
         //initialize boss event
         bossTimer = Random.Range(minTimeBetweenBoss, maxTimeBetweenBoss);
+
+        // Continue: the game saved by SavePoint replaces the fresh state set up above.
+        if (SceneManager.GetActiveScene().name == "LoadGame")
+            LoadModel(SaveLoadManager.Load<GameModel>(System.IO.Path.Combine(Application.persistentDataPath, "save.dat")));
     }
 
     // Update is called once per frame

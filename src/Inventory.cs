@@ -164,7 +164,7 @@ public class Inventory : MonoBehaviour
 			newItem.transform.SetParent(this.transform);
 			ItemBase script = newItem.GetComponent<ItemBase>();
 			script.LoadModel(itemModel);
-			AddItem(script);
+			AddItemWithoutSound(script);
 		}
 	}
 

@@ -21,6 +21,7 @@ public class InventoryDisplay : MonoBehaviour
 	private void Awake()
 	{
 		audioSource = GetComponent<AudioSource>();
+		SingletonTemplate<EventSystem.EventManager>.Instance.AddListener(EventSystem.TYPES.LOCALIZATION_UPDATE_FIELDS, Select);
 	}
 
 	private void Start()

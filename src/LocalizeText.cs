@@ -14,10 +14,13 @@ public class LocalizeText : MonoBehaviour
     private void Start()
     {
         textUI = GetComponent<Text>();
+        EventManager.Instance.AddListener(TYPES.LOCALIZATION_UPDATE_FIELDS, UpdateText);
+        UpdateText(null);
     }
 
     public void UpdateText(object message)
     {
+        textUI.text = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(textName)[0];
     }
 
     private void OnDestroy()

@@ -25,7 +25,7 @@ public class SavePoint : InteractableObject
         SingletonTemplate<GameManager>.Instance.Pause();
 
         // Save
-        string path = Application.persistentDataPath + "save.dat";
+        string path = System.IO.Path.Combine(Application.persistentDataPath, "save.dat");
         // The whole game state comes from GameManager.SaveModel.
         SaveLoadManager.Save(path, SingletonTemplate<GameManager>.Instance.SaveModel() );
 

@@ -27,9 +27,8 @@ public class SceneButtonControl : MonoBehaviour
 
     private void Awake()
     {
-        // Concatenated without a separator, so the file sits beside the data folder with its name
-        // prefixed; Continue hides if it is absent.
-        string path = Application.persistentDataPath + "save.dat";
+        // Continue hides if there is no save.
+        string path = Path.Combine(Application.persistentDataPath, "save.dat");
         if (!File.Exists(path))
         {
             btn_continue.SetActive(false);

@@ -20,10 +20,9 @@ public class StoryTrigger : MonoBehaviour
 
     public StoryTriggerModel SaveModel()
     {
-        // Always writes true, whatever the current state.
         return new StoryTriggerModel()
         {
-            triggered = true
+            triggered = triggered
         };
     }
 
