@@ -561,7 +561,10 @@ public static class Scenes
     {
         GameObject first = Obj("IntroTimeline");
         GameObject second = Obj("SecondTimeline");
-        PlayableDirector secondDirector = Add<PlayableDirector>(second, c => { c.playOnAwake = false; c.playableAsset = new TimelineAsset(); });
+        // The second timeline lasts 10 s: its only clip is an empty marker at its end (an empty
+        // timeline would end the frame it starts).
+        var secondTimeline = new TimelineAsset { tracks = { new TrackAsset { clips = { new TimelineClip { start = 10 } } } } };
+        PlayableDirector secondDirector = Add<PlayableDirector>(second, c => { c.playOnAwake = false; c.playableAsset = secondTimeline; });
         var track = new DialogueTrack();
         var clip = new DialogueClip();
         Add<PlayableDirector>(first, c =>
@@ -570,7 +573,7 @@ public static class Scenes
             clip.diretorReference2 = new ExposedReference<PlayableDirector> { defaultValue = secondDirector };
             track.clips.Add(new TimelineClip { start = 0.5, duration = 3, asset = clip });
             c.playableAsset = new TimelineAsset { tracks = { track } };
-            c.SetGenericBinding(track, Dialogue.Instance);
+            c.SetGenericBinding(track, Object.FindObjectsOfType<Dialogue>(true)[0]);
         });
     }
 
@@ -639,6 +642,14 @@ public static class Scenes
         {
             c.level = 1; c.props = props.ToArray(); c.doors = doors; c.storyTriggers = new[] { story };
         });
+        FadeIn();
+    }
+
+    /// <summary>A level is entered from black (stairs, lift, a reload after death), so it fades in.</summary>
+    static void FadeIn()
+    {
+        Fader fader = Object.FindObjectsOfType<Fader>(true)[0];
+        if (fader.fadeImage.enabled) fader.FadeIn();
     }
 
     /// <summary>Level 2: stairs back down, the lift, a story prop and a gurney with a blood bag.</summary>
@@ -658,6 +669,7 @@ public static class Scenes
         {
             c.level = 2; c.props = new[] { gurney, chart }; c.doors = new Door[0]; c.storyTriggers = new StoryTrigger[0];
         });
+        FadeIn();
     }
     #endregion
 }

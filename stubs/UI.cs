@@ -46,7 +46,10 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        string textValue = "";
+
+        /// <summary>Null is kept as an empty text, as the engine's Text does.</summary>
+        public string text { get => textValue; set => textValue = value ?? ""; }
     }
 
     public class Selectable : Behaviour
