@@ -34,7 +34,11 @@ public static class Scenes
     static void Prefabs()
     {
         if (Resources.Load("Prefabs/Item/Battery") != null) return;
-        Resources.AddPrefab("Prefabs/Item/Battery", Battery(null));
+        Resources.AddPrefab("Prefabs/Item/Battery", Battery());
+        Resources.AddPrefab("Prefabs/Item/BloodBag", BloodBag());
+        Resources.AddPrefab("Prefabs/Item/LiftKey", Readable("LiftKey", LiftKeyId, "item_liftkey", "liftkey_text", true));
+        Resources.AddPrefab("Prefabs/Item/HeliKey", Readable("HeliKey", HeliKeyId, "item_helikey", "helikey_text", true));
+        Resources.AddPrefab("Prefabs/Item/Note", Readable("Note", NoteId, "item_note", "note_text", false));
         Resources.AddPrefab("Prefabs/RoomLight/Level1/Level1_RoomType1", RoomOverlay("Level1_RoomType1", 8f, 6f));
         Resources.AddPrefab("Prefabs/RoomLight/Level2/Level2_RoomType1", RoomOverlay("Level2_RoomType1", 8f, 6f));
     }
@@ -129,10 +133,10 @@ public static class Scenes
         Add<PrefabDatabase>(Obj("PrefabDatabase", m), c => c.items = new[]
         {
             Resources.Load("Prefabs/Item/Battery") as GameObject,
-            Engine.MakePrefab(BloodBag(null)),
-            Engine.MakePrefab(LiftKey()),
-            Engine.MakePrefab(HeliKey()),
-            Engine.MakePrefab(Note()),
+            Resources.Load("Prefabs/Item/BloodBag") as GameObject,
+            Resources.Load("Prefabs/Item/LiftKey") as GameObject,
+            Resources.Load("Prefabs/Item/HeliKey") as GameObject,
+            Resources.Load("Prefabs/Item/Note") as GameObject,
         });
         CheckPoint checkPoint = Add<CheckPoint>(Obj("CheckPoint", m));
         Add<UnityAdvertisements>(Obj("UnityAdvertisements", m));
@@ -369,25 +373,25 @@ public static class Scenes
     #endregion
 
     #region Items
-    static T Item<T>(Transform parent, string name, int id, string key, int maxStack) where T : ItemBase
+    static T Item<T>(string name, int id, string key, int maxStack) where T : ItemBase
     {
-        GameObject go = Obj(name, parent);
+        GameObject go = Obj(name);
         return Add<T>(go, c =>
         {
             c.id = id; c.itemNameKey = key; c.stack = 1; c.maxStack = maxStack; c.sprite = Art("Items/" + name);
         });
     }
 
-    static GameObject Battery(Transform parent)
+    static GameObject Battery()
     {
-        Battery item = Item<Battery>(parent, "Battery", BatteryId, "item_battery", 2);
+        Battery item = Item<Battery>("Battery", BatteryId, "item_battery", 2);
         item.replenishAmount = 100;
         return item.gameObject;
     }
 
-    static GameObject BloodBag(Transform parent)
+    static GameObject BloodBag()
     {
-        Bloodbag item = Item<Bloodbag>(parent, "BloodBag", BloodBagId, "item_bloodbag", 2);
+        Bloodbag item = Item<Bloodbag>("BloodBag", BloodBagId, "item_bloodbag", 2);
         item.healAmount = 100;
         return item.gameObject;
     }
@@ -395,15 +399,16 @@ public static class Scenes
     /// <summary>Readable items: the note, and the keys, which describe themselves when used.</summary>
     static GameObject Readable(string name, int id, string nameKey, string descriptionKey, bool isKey)
     {
-        DialogueItem item = Item<DialogueItem>(null, name, id, nameKey, 1);
+        DialogueItem item = Item<DialogueItem>(name, id, nameKey, 1);
         item.descriptionKey = descriptionKey;
         item.key = isKey;
         return item.gameObject;
     }
 
-    static GameObject Note() => Readable("Note", NoteId, "item_note", "note_text", false);
-    static GameObject LiftKey() => Readable("LiftKey", LiftKeyId, "item_liftkey", "liftkey_text", true);
-    static GameObject HeliKey() => Readable("HeliKey", HeliKeyId, "item_helikey", "helikey_text", true);
+
+    /// <summary>Every item in a level is a copy of its prefab, like those the game spawns and
+    /// loads, so copies of one item share a name and stack.</summary>
+    static GameObject Copy(string item) => (GameObject)Object.Instantiate(Resources.Load("Prefabs/Item/" + item));
     #endregion
 
     #region Levels
@@ -590,14 +595,14 @@ public static class Scenes
 
         var props = new List<Prop>
         {
-            Prop("Cabinet", 0f, -2f, Battery(null)),
-            Prop("Desk", 0f, 2f, BloodBag(null)),
-            Prop("Locker", 4f, -2f, Battery(null)),
+            Prop("Cabinet", 0f, -2f, Copy("Battery")),
+            Prop("Desk", 0f, 2f, Copy("BloodBag")),
+            Prop("Locker", 4f, -2f, Copy("Battery")),
             Prop("Bed", 4f, 2f),
-            Prop("Bin", 8f, -2f, Battery(null)),
-            Prop("Shelf", 12f, -2f, Note(), LiftKey()),
+            Prop("Bin", 8f, -2f, Copy("Battery")),
+            Prop("Shelf", 12f, -2f, Copy("Note"), Copy("LiftKey")),
             Prop("Crate", 12f, 2f),
-            Prop("Safe", 16f, -2f, HeliKey()),
+            Prop("Safe", 16f, -2f, Copy("HeliKey")),
         };
         props[1].beforeDialogueKey = "desk_before";
         props[3].storyKey = "story_bed";
@@ -611,7 +616,8 @@ public static class Scenes
         GameObject dripObject = Obj("Drip", null, 8f, 2f, InteractableLayer);
         Sprite(dripObject, "Props/drip_full");
         Box<BoxCollider2D>(dripObject, 1f, 1f);
-        GameObject dripBag = BloodBag(dripObject.transform);
+        GameObject dripBag = Copy("BloodBag");
+        dripBag.transform.SetParent(dripObject.transform, false);
         props.Add(Add<Drip>(dripObject, c =>
         {
             c.sprite = new[] { Art("Props/drip_empty"), Art("Props/drip_full") };
@@ -658,7 +664,7 @@ public static class Scenes
         Prefabs();
         Audio();
         Wall("WallTop", 16f, 3.5f, 38f, 0.5f);
-        Prop gurney = Prop("Gurney", 28f, -2f, BloodBag(null));
+        Prop gurney = Prop("Gurney", 28f, -2f, Copy("BloodBag"));
         Prop chart = Prop("Chart", 28f, 2f);
         chart.storyKey = "story_chart";
         Interactable<LiftTrigger>("Lift", 20f, -2f, c => { c.keyID = LiftKeyId; c.dialogueKey = "lift_nokey"; });

@@ -44,6 +44,19 @@ public class ClockTests : GameTest
         Assert.Null(GameObject.Find("Master"));
     }
 
+    // Job 17: now and then a creature cries, quieter on deeper levels.
+    [Fact]
+    public void CreatureCriesWhenItsTimerRunsOut()
+    {
+        NewGame();
+        typeof(GameManager).GetField("bossTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(Game, 0.5f);
+        Run("wait 0.3");
+        Assert.DoesNotContain("unknown_cries", Heard);
+        Run("wait 0.4");
+        Assert.Contains("[sound] play unknown_cries", Heard);
+        Assert.Equal(AudioManager.Instance.defaultAmbientVolume, GameObject.Find("unknown_cries").GetComponent<AudioSource>().volume);
+    }
+
     // Job 27: the menu button leaves the game for the main menu, and a new game starts afresh.
     [Fact]
     public void MenuButtonLeavesForMainMenu()
