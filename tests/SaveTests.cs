@@ -60,6 +60,12 @@ public class SaveTests : GameTest
         Stand(0, -0.5f, 0, -1);
         Run("tap InteractButton");
         Assert.Contains("text NotificationText: There is nothing left here.", Look());
+
+        // The story zone was never entered before the save, so it still shows.
+        Run("tap NotificationNext");
+        Stand(28.5f, 0, 1, 0);
+        Run("drag 100 0", "wait 1", "release");
+        Assert.Contains("text DialogueText: A cold", Look());
     }
 
     // Job 24: a checkpoint is saved on entering the level; after death a finished rewarded ad restarts the level as entered.
