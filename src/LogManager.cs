@@ -25,9 +25,6 @@ public class LogManager : SingletonTemplate<LogManager>
     {
         for (int i = 0; i < levels.Length; i++)
         {
-            if (levels[i].logs == null)
-                continue;
-
             // LogItem is a struct, so the array element itself is changed.
             for (int j = 0; j < levels[i].logs.Length; j++)
             {
@@ -45,7 +42,7 @@ public class LogManager : SingletonTemplate<LogManager>
     public LogItem[] GetLoggedLevels(int level)
     {
         List<LogItem> found = new List<LogItem>();
-        if (level >= 1 && level <= levels.Length && levels[level - 1].logs != null)
+        if (level >= 1 && level <= levels.Length)
         {
             foreach (LogItem log in levels[level - 1].logs)
             {
@@ -66,7 +63,7 @@ public class LogManager : SingletonTemplate<LogManager>
         model.logs = new LogSaveModel.LogSaveItem[levels.Length][];
         for (int i = 0; i < levels.Length; i++)
         {
-            LogItem[] logs = levels[i].logs ?? new LogItem[0];
+            LogItem[] logs = levels[i].logs;
             model.logs[i] = new LogSaveModel.LogSaveItem[logs.Length];
             for (int j = 0; j < logs.Length; j++)
             {
@@ -83,14 +80,8 @@ public class LogManager : SingletonTemplate<LogManager>
     /// </summary>
     public void LoadModel(LogSaveModel model)
     {
-        if (model.logs == null)
-            return;
-
         for (int i = 0; i < levels.Length && i < model.logs.Length; i++)
         {
-            if (levels[i].logs == null || model.logs[i] == null)
-                continue;
-
             foreach (LogSaveModel.LogSaveItem saved in model.logs[i])
             {
                 for (int j = 0; j < levels[i].logs.Length; j++)

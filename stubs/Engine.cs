@@ -72,12 +72,10 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 Time.deltaTime = Time.fixedDeltaTime;
-                Time.fixedTime += Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
             }
             Time.deltaTime = deltaTime * Time.timeScale;
-            Time.unscaledDeltaTime = deltaTime;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             RunStarts();
@@ -89,12 +87,6 @@ namespace UnityEngine
             foreach (Object o in pendingDestroy.ToArray()) DestroyNow(o);
             pendingDestroy.Clear();
             SceneManager.LoadPending();
-        }
-
-        /// <summary>Runs frames of frameTime seconds until the given game time has passed.</summary>
-        public static void Run(float seconds, float frameTime = 1f / 30f)
-        {
-            for (float t = 0; t < seconds - 1e-4f; t += frameTime) Step(frameTime);
         }
 
         internal static IEnumerable<Transform> Hierarchy(Transform t)
@@ -451,9 +443,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float fixedTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
@@ -461,7 +451,7 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            deltaTime = unscaledDeltaTime = time = fixedTime = realtimeSinceStartup = 0;
+            deltaTime = time = realtimeSinceStartup = 0;
             timeScale = 1f;
             frameCount = 0;
         }

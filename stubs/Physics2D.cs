@@ -93,7 +93,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float drag;
-        public float mass = 1f;
         public bool isKinematic;
         Vector2 force;
 
@@ -109,7 +108,7 @@ namespace UnityEngine
         {
             if (!isKinematic)
             {
-                velocity += force / mass * dt;
+                velocity += force * dt;
                 velocity *= 1f / (1f + dt * drag);
             }
             force = Vector2.zero;

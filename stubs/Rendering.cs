@@ -19,11 +19,7 @@ namespace UnityEngine
         Material materialValue;
         public int sortingOrder;
 
-        public Material material
-        {
-            get => materialValue ??= new Material { name = name + " (Instance)" };
-            set => materialValue = value;
-        }
+        public Material material => materialValue ??= new Material { name = name + " (Instance)" };
 
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -121,7 +117,6 @@ namespace UnityEngine
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
         public void SetTrigger(int id) => parameters[id] = true;
         public void SetBool(string name, bool value) => parameters[StringToHash(name)] = value;
-        public bool GetBool(string name) => Get<bool>(StringToHash(name));
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
         public void SetFloat(int id, float value) => parameters[id] = value;
         public float GetFloat(string name) => Get<float>(StringToHash(name));

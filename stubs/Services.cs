@@ -34,14 +34,13 @@ namespace UnityEngine
         public static void Flush() => log?.Flush();
 
         public static void Log(object message) => Write("", message);
-        public static void LogWarning(object message) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
         public static void LogException(Exception e) => Write("Exception: ", e);
     }
 
     public static class Application
     {
-        public static string persistentDataPath { get; set; } = "";
+        public static string persistentDataPath { get; internal set; } = "";
 
         public static void OpenURL(string url) => Engine.Output.WriteLine("[browser] " + url);
     }
@@ -161,8 +160,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
+        public static int width => 1920;
+        public static int height => 1080;
     }
 }
 

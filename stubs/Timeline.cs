@@ -10,18 +10,14 @@ namespace UnityEngine.Playables
 {
     public struct FrameData { }
 
-    public interface IExposedPropertyTable
-    {
-        Object GetReferenceValue(string id);
-    }
+    public interface IExposedPropertyTable { }
 
+    /// <summary>The host sets the referenced object as the default value.</summary>
     public struct ExposedReference<T> where T : Object
     {
-        public string exposedName;
         public T defaultValue;
 
-        public T Resolve(IExposedPropertyTable resolver) =>
-            resolver?.GetReferenceValue(exposedName ?? "") as T ?? defaultValue;
+        public T Resolve(IExposedPropertyTable resolver) => defaultValue;
     }
 
     public struct PlayableGraph
@@ -33,7 +29,6 @@ namespace UnityEngine.Playables
 
     public class PlayableBehaviour
     {
-        public virtual void OnBehaviourPlay(Playable playable, FrameData info) { }
         public virtual void OnBehaviourPause(Playable playable, FrameData info) { }
         public virtual void ProcessFrame(Playable playable, FrameData info, object playerData) { }
 
@@ -79,24 +74,17 @@ namespace UnityEngine.Playables
         public bool playOnAwake = true;
         public double time;
         readonly Dictionary<object, Object> bindings = new Dictionary<object, Object>();
-        readonly Dictionary<string, Object> references = new Dictionary<string, Object>();
         readonly Dictionary<TimelineClip, Playable> playables = new Dictionary<TimelineClip, Playable>();
 
         public PlayState state { get; private set; }
 
         public void SetGenericBinding(Object key, Object value) => bindings[key] = value;
-        public void SetReferenceValue(string id, Object value) => references[id] = value;
-        public Object GetReferenceValue(string id) => references.TryGetValue(id, out Object v) ? v : null;
 
         public void Play()
         {
             if (playableAsset == null || state == PlayState.Playing) return;
             state = PlayState.Playing;
-            foreach (Playable p in playables.Values.Where(p => !p.handle.playing && p.handle.time < p.handle.duration))
-            {
-                p.handle.playing = true;
-                p.handle.behaviour.OnBehaviourPlay(p, new FrameData());
-            }
+            foreach (Playable p in playables.Values.Where(p => p.handle.time < p.handle.duration)) p.handle.playing = true;
         }
 
         public void Pause()
@@ -135,7 +123,6 @@ namespace UnityEngine.Playables
                         p.handle.duration = clip.duration;
                         p.handle.playing = true;
                         playables[clip] = p;
-                        p.handle.behaviour.OnBehaviourPlay(p, new FrameData());
                     }
                     if (!p.handle.playing) continue;
                     p.handle.time = Math.Min(time - clip.start, clip.duration);
