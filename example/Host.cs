@@ -37,6 +37,20 @@ public class Host
         string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return true;
         string arg = string.Join(" ", words.Skip(1));
+        try
+        {
+            return Run(words, arg);
+        }
+        catch (Exception e) when (!Engine.ThrowOnError)
+        {
+            // As on a phone, a script's exception is logged and the game goes on.
+            Debug.LogException(e);
+            return true;
+        }
+    }
+
+    bool Run(string[] words, string arg)
+    {
         switch (words[0])
         {
             case "quit": return false;

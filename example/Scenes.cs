@@ -61,7 +61,7 @@ public static class Scenes
         Picture("Title", canvas.transform, "GUI/title", 0, 300, 800, 200);
 
         GameObject fade = Picture("Screen Fade", canvas.transform, "GUI/black", 0, 0, 1920, 1080).gameObject;
-        Fader fader = Add<Fader>(fade, c => { c.fadeImage = fade.GetComponent<Image>(); c.fadeTime = 1f; });
+        Add<Fader>(fade, c => { c.fadeImage = fade.GetComponent<Image>(); c.fadeTime = 1f; });
         fade.SetActive(false);
 
         GameObject transition = UI("Transition", canvas.transform, 0, 0, 1920, 1080);
@@ -162,7 +162,7 @@ public static class Scenes
             c.raycastEdgeResolveInterations = 4; c.raycastEdgeDistanceThreshold = 0.5f;
         });
         GameObject glow = Obj("GlowTrigger", player.transform, 0, -0.8f, IgnoreRaycastLayer);
-        Box<BoxCollider2D>(glow, 0.8f, 0.8f, true);
+        Box(glow, 0.8f, 0.8f, true);
         Add<GlowObjectCloseBy>(glow, c => { c.objectLayer = 1 << InteractableLayer; c.lightLayer = 1 << LightLayer; });
 
         // The camera follows the player.
@@ -417,7 +417,7 @@ public static class Scenes
         GameObject go = Obj(name + "_Light");
         go.tag = "RoomLight";
         Sprite(go, "Lights/" + name);
-        Box<BoxCollider2D>(go, width, height, true);
+        Box(go, width, height, true);
         return go;
     }
 
@@ -425,7 +425,7 @@ public static class Scenes
     {
         GameObject go = Obj(name, null, x, y, InteractableLayer);
         Sprite(go, "Props/" + name);
-        Box<BoxCollider2D>(go, 1f, 1f);
+        Box(go, 1f, 1f);
         Add<ObjectSortingOrder>(go);
         Prop prop = Add<Prop>(go, c =>
         {
@@ -441,8 +441,8 @@ public static class Scenes
     {
         GameObject go = Obj(name, null, x, y, InteractableLayer);
         Sprite(go, "Props/door");
-        Box<BoxCollider2D>(go, 1f, 1f);
-        Box<BoxCollider2D>(Obj("Light Hitbox", go.transform, 0, 0, WallLayer), 1f, 1f);
+        Box(go, 1f, 1f);
+        Box(Obj("Light Hitbox", go.transform, 0, 0, WallLayer), 1f, 1f);
         return Add<Door>(go, c => { c.locked = locked; c.doorSFXName = "door_open"; });
     }
 
@@ -450,7 +450,7 @@ public static class Scenes
     {
         GameObject go = Obj(name, null, x, y, InteractableLayer);
         Sprite(go, "Props/" + name);
-        Box<BoxCollider2D>(go, 1f, 1f);
+        Box(go, 1f, 1f);
         return Add(go, init);
     }
 
@@ -458,14 +458,14 @@ public static class Scenes
     {
         GameObject go = Obj(name, null, x, y, WallLayer);
         Sprite(go, "Walls/wall");
-        Box<BoxCollider2D>(go, width, height);
+        Box(go, width, height);
     }
 
     static TriggerScene Stairs(string name, float x, string scene, Vector3 arrival)
     {
         GameObject go = Obj(name, null, x, 0, IgnoreRaycastLayer);
         Sprite(go, "Props/stairs");
-        Box<BoxCollider2D>(go, 1f, 3f, true);
+        Box(go, 1f, 3f, true);
         return Add<TriggerScene>(go, c => { c.sceneName = scene; c.characterPos = arrival; c.direction = Vector3.left; });
     }
 
@@ -474,7 +474,7 @@ public static class Scenes
         GameObject room = Obj("Room_" + name);
         GameObject lightSwitch = Obj(name, room.transform, x, y, LightLayer);
         Sprite(lightSwitch, "Props/lightswitch");
-        Box<BoxCollider2D>(lightSwitch, 1f, 1f);
+        Box(lightSwitch, 1f, 1f);
         Add<RoomLight>(lightSwitch);
         UI("Type1", room.transform).transform.localPosition = new Vector3(roomX, roomY, 0);
     }
@@ -495,7 +495,7 @@ public static class Scenes
             c.viewAngle = viewAngle; c.viewRadius = viewRadius; c.obstacleLayer = 1 << WallLayer; c.footstepSFXName = "zombie_step";
         });
         Add<ObjectSortingOrder>(go);
-        Box<BoxCollider2D>(Obj("Hitbox", go.transform, 0, 0, EnemyLayer), 0.8f, 0.8f, true);
+        Box(Obj("Hitbox", go.transform, 0, 0, EnemyLayer), 0.8f, 0.8f, true);
         return go;
     }
 
@@ -552,7 +552,7 @@ public static class Scenes
 
         GameObject trolley = Obj("Trolley", null, 14f, -5f);
         Sprite(trolley, "Scenery/trolley");
-        Box<BoxCollider2D>(trolley, 1f, 0.6f);
+        Box(trolley, 1f, 0.6f);
         Add<MoveUpDown>(trolley, c => { c.velocity = new Vector2(0.5f, 0f); c.interval = 2f; });
         Add<NavMeshObstacle2D>(trolley);
 
@@ -615,7 +615,7 @@ public static class Scenes
 
         GameObject dripObject = Obj("Drip", null, 8f, 2f, InteractableLayer);
         Sprite(dripObject, "Props/drip_full");
-        Box<BoxCollider2D>(dripObject, 1f, 1f);
+        Box(dripObject, 1f, 1f);
         GameObject dripBag = Copy("BloodBag");
         dripBag.transform.SetParent(dripObject.transform, false);
         props.Add(Add<Drip>(dripObject, c =>
@@ -635,7 +635,7 @@ public static class Scenes
         RoomLight("Level1_RoomType1", 28f, -2f, 28f, -7f);
 
         GameObject zone = Obj("StoryZone", null, 30f, 0f, IgnoreRaycastLayer);
-        Box<BoxCollider2D>(zone, 1f, 3f, true);
+        Box(zone, 1f, 3f, true);
         StoryTrigger story = Add<StoryTrigger>(zone, c => c.storyKey = "story_zone1");
         Stairs("StairsUp", 33f, "Level2", new Vector3(31f, 0f, 0f));
 

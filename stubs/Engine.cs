@@ -135,10 +135,14 @@ namespace UnityEngine
         internal static void Send(Component c, string message, object arg = null)
         {
             MethodInfo m = FindMethod(c.GetType(), message);
-            if (m == null) return;
+            if (m != null) Call(m, c, m.GetParameters().Length == 0 ? null : new[] { arg });
+        }
+
+        static void Call(MethodInfo m, object target, object[] args)
+        {
             try
             {
-                m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+                m.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
@@ -279,7 +283,7 @@ namespace UnityEngine
                 if (r.owner.destroyed) { invokes.Remove(r); continue; }
                 if (Time.time < r.at || !r.owner.isActiveAndEnabled) continue;
                 r.at += r.rate;
-                r.method.Invoke(r.owner, null);
+                Call(r.method, r.owner, null);
             }
         }
         #endregion
@@ -376,7 +380,7 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField))) &&
+            !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField))) &&
             !typeof(Delegate).IsAssignableFrom(f.FieldType) && !typeof(IEnumerator).IsAssignableFrom(f.FieldType);
 
         /// <summary>Copies what the engine serializes, pointing references inside the copy at the copy's own parts.</summary>
