@@ -75,7 +75,7 @@ namespace UnityEngine
                 Broadcast("FixedUpdate");
                 Physics2D.Step(Time.fixedDeltaTime);
             }
-            Time.deltaTime = deltaTime * Time.timeScale;
+            Time.deltaTime = deltaTime;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += deltaTime;
             RunStarts();
@@ -450,13 +450,11 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
-        public static float timeScale = 1f;
         public static int frameCount { get; internal set; }
 
         internal static void Clear()
         {
             deltaTime = time = realtimeSinceStartup = 0;
-            timeScale = 1f;
             frameCount = 0;
         }
     }
