@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -39,6 +40,8 @@ public class Host
         string arg = string.Join(" ", words.Skip(1));
         try
         {
+            // Input comes within a frame, after the Start of what the last frame built.
+            Engine.RunStarts();
             return Run(words, arg);
         }
         catch (Exception e) when (!Engine.ThrowOnError)
@@ -87,10 +90,10 @@ public class Host
         for (int i = 0; i < Mathf.RoundToInt(seconds / FrameTime); i++) Frame();
     }
 
-    /// <summary>Clicks an active, interactable button, then runs a frame.</summary>
+    /// <summary>Clicks an active, interactable button that nothing covers, then runs a frame.</summary>
     public bool Tap(string name)
     {
-        Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.enabled);
+        Button button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.enabled && !Covered(b.transform, b.transform.position));
         if (!button) return false;
         button.onClick.Invoke();
         Frame();
@@ -102,13 +105,35 @@ public class Host
     {
         GameObject bg = GameObject.Find("JoystickBG");
         if (!bg) { Say("no joystick on screen"); return; }
-        joystick = bg.GetComponent<EventTrigger>();
         Vector3 centre = bg.transform.position;
+        if (Covered(bg.transform, new Vector2(centre.x + x, centre.y + y))) { Say("the joystick is covered"); return; }
+        joystick = bg.GetComponent<EventTrigger>();
         var touch = new Touch { fingerId = 0, position = new Vector2(centre.x + x, centre.y + y), phase = TouchPhase.Moved };
         Input.touches = new[] { touch };
         bool began = finger == null;
         finger = new PointerEventData { pointerId = 0, position = touch.position };
         if (began) joystick.Send(EventTriggerType.BeginDrag, finger);
+    }
+
+    /// <summary>UI objects in the order they are drawn: a parent, then its children, later siblings over earlier ones.</summary>
+    static IEnumerable<Transform> Drawn(Transform t)
+    {
+        yield return t;
+        for (int i = 0; i < t.childCount; i++)
+            foreach (Transform d in Drawn(t.GetChild(i))) yield return d;
+    }
+
+    /// <summary>Whether an image that catches pointers is drawn over target at that screen point,
+    /// so the event system's raycast finds it first.</summary>
+    static bool Covered(Transform target, Vector2 point) =>
+        Drawn(target.root).SkipWhile(t => t != target).Skip(Drawn(target).Count())
+            .Select(t => t.GetComponent<Image>())
+            .Any(i => i && i.enabled && i.raycastTarget && i.gameObject.activeInHierarchy && Contains(i.rectTransform, point));
+
+    static bool Contains(RectTransform rect, Vector2 point)
+    {
+        Vector3 half = Vector3.Scale(rect.sizeDelta, rect.lossyScale) / 2f;
+        return Mathf.Abs(point.x - rect.position.x) <= half.x && Mathf.Abs(point.y - rect.position.y) <= half.y;
     }
 
     public void Release()
@@ -135,7 +160,7 @@ public class Host
         return true;
     }
 
-    /// <summary>What the screen shows: texts, images, buttons, the world's sprites and the timelines.</summary>
+    /// <summary>What the screen shows: texts, images, buttons, the portrait's look, the world's sprites and the timelines.</summary>
     public string Look()
     {
         var s = new StringBuilder("scene " + SceneName + "\n");
@@ -147,6 +172,8 @@ public class Host
             s.Append("button ").Append(b.name).Append(b.interactable ? "" : " (disabled)").Append('\n');
         foreach (SpriteRenderer r in Object.FindObjectsOfType<SpriteRenderer>().Where(r => r.enabled && r.sprite))
             s.Append("sprite ").Append(r.name).Append(' ').Append(((Vector2)r.transform.position).ToString()).Append(": ").Append(r.sprite.name).Append('\n');
+        foreach (Portrait p in Object.FindObjectsOfType<Portrait>())
+            s.Append("animator ").Append(p.name).Append(": State ").Append(p.GetComponent<Animator>().GetInteger("State")).Append('\n');
         foreach (PlayableDirector d in Object.FindObjectsOfType<PlayableDirector>())
             s.Append("timeline ").Append(d.name).Append(": ").Append(d.state == PlayState.Playing ? "playing" : "paused").Append(" at ").Append(d.time.ToString("F1", CultureInfo.InvariantCulture)).Append('\n');
         return s.ToString().TrimEnd();

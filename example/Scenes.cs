@@ -40,7 +40,6 @@ public static class Scenes
         Resources.AddPrefab("Prefabs/Item/HeliKey", Readable("HeliKey", HeliKeyId, "item_helikey", "helikey_text", true));
         Resources.AddPrefab("Prefabs/Item/Note", Readable("Note", NoteId, "item_note", "note_text", false));
         Resources.AddPrefab("Prefabs/RoomLight/Level1/Level1_RoomType1", RoomOverlay("Level1_RoomType1", 8f, 6f));
-        Resources.AddPrefab("Prefabs/RoomLight/Level2/Level2_RoomType1", RoomOverlay("Level2_RoomType1", 8f, 6f));
     }
 
     /// <summary>The audio manager lives on its own root object, kept across loads.</summary>
@@ -185,7 +184,9 @@ public static class Scenes
         Add<TimeDisplay>(Label("Time", hud.transform, "00:00", null, 0, 480).gameObject);
         GameObject portrait = Picture("Portrait", hud.transform, "GUI/portrait", -880, 460, 120, 120).gameObject;
         Add<Portrait>(portrait, c => c.timeBetweenIdle = 5f);
+        // The blood and low-health overlays are drawn over the HUD without catching pointers.
         GameObject blood = Picture("BloodEffect", ui, "GUI/blood_hurt", 0, 0, 1920, 1080).gameObject;
+        blood.GetComponent<Image>().raycastTarget = false;
         Add<AudioSource>(blood);
         Add<BloodEffect>(blood, c =>
         {
@@ -193,6 +194,7 @@ public static class Scenes
             c.pulseRate = 2f;
         });
         GameObject lowHealth = Picture("LowHealth", ui, "GUI/low_health", 0, 0, 1920, 1080).gameObject;
+        lowHealth.GetComponent<Image>().raycastTarget = false;
         Add<AudioSource>(lowHealth);
         Add<LowHealthSpecialEffect>(lowHealth, c =>
         {
@@ -246,8 +248,9 @@ public static class Scenes
             Button("SaveMenuButton", controls.transform, () => { savePanel.SetActive(true); savePanel.GetComponent<Save>().Toggle(); }, "ui_save", 760, 340),
             Button("MenuButton", controls.transform, () => GameManager.Instance.ReturnToMainMenu(), "ui_menu", 760, 460),
         };
-        Button("English", controls.transform, () => localize.ChangeLanguage("en"), null, 560, 460);
-        Button("Chinese", controls.transform, () => localize.ChangeLanguage("zh"), null, 360, 460);
+        // The language buttons stay on screen while the inventory hides the controls.
+        Button("English", hud.transform, () => localize.ChangeLanguage("en"), null, 560, 460);
+        Button("Chinese", hud.transform, () => localize.ChangeLanguage("zh"), null, 360, 460);
         Button("CloseInventory", inventoryDisplay.transform, () => { inventoryDisplay.DeActivate(); groups.EnableUI("Controls"); }, "ui_close", 600, -300);
         Button("CloseLog", logUI.transform, () => { logUI.Close(); groups.EnableUI("Controls"); }, "ui_close", 600, -300);
 
@@ -658,7 +661,7 @@ public static class Scenes
         if (fader.fadeImage.enabled) fader.FadeIn();
     }
 
-    /// <summary>Level 2: stairs back down, the lift, a story prop and a gurney with a blood bag.</summary>
+    /// <summary>Level 2: stairs back down, the lift, a story prop and a gurney with a blood bag; RoomLight has no room of level 2, so no light switch.</summary>
     static void Level2()
     {
         Prefabs();
@@ -669,7 +672,6 @@ public static class Scenes
         chart.storyKey = "story_chart";
         Interactable<LiftTrigger>("Lift", 20f, -2f, c => { c.keyID = LiftKeyId; c.dialogueKey = "lift_nokey"; });
         Stairs("StairsDown", 33f, "NewGame", new Vector3(31f, 0f, 0f));
-        RoomLight("Level2_RoomType1", 24f, 2f, 24f, 7f);
         Add<RoomLightManager>(Obj("RoomLightManager"), c => { c.lightDuration = 10f; c.coolDownDuration = 5f; });
         Add<LevelManager>(Obj("LevelManager"), c =>
         {

@@ -11,6 +11,9 @@ public class AudioManager : SingletonTemplate<AudioManager>
     // Fade used by the ambience overloads without a fade time.
     private const float ambientFadeTime = 1f;
 
+    // The background music playing; one at a time.
+    private SoundObject bgm;
+
     public SoundObject PlaySFX(string name)
     {
         SoundObject sound = CreateSound(name);
@@ -61,11 +64,15 @@ public class AudioManager : SingletonTemplate<AudioManager>
         }
     }
 
+    /// <summary>
+    /// Fades out the music that is playing, then starts this one.
+    /// </summary>
     public SoundObject PlayBGM(string name, float fadeTime)
     {
-        SoundObject sound = CreateSound(name);
-        sound.Play(Resources.Load<AudioClip>(name), 1f, true, fadeTime);
-        return sound;
+        StopBGM(bgm, fadeTime);
+        bgm = CreateSound(name);
+        bgm.Play(Resources.Load<AudioClip>(name), 1f, true, fadeTime);
+        return bgm;
     }
 
     public void StopBGM(SoundObject sound, float fadeTime)

@@ -20,18 +20,19 @@ public class Escape : InteractableObject
 
 	public override void Interact()
 	{
-		// Escape is open from helpHour through the next hour, but in that second hour only until
-		// helpMin. For example, with helpHour 3 and helpMin 20, 3:59 and 4:20 pass and 4:21 fails.
+		// Escape is open while the helicopter is there: from helpHour:helpMin until helpMin of the
+		// next hour, 23 wrapping to 0. For example, with helpHour 3 and helpMin 20, 3:20 and 4:19
+		// pass, 3:19 and 4:20 fail.
 		int hour = SingletonTemplate<GameManager>.Instance.hours;
 		float min = SingletonTemplate<GameManager>.Instance.mins;
 		int hourNow = SingletonTemplate<GameManager>.Instance.helpHour;
 		int minNow = SingletonTemplate<GameManager>.Instance.helpMin;
 
 		// Is the heli close enough?
-		if (hour >= hourNow && hour <= hourNow + 1)
+		if (hour == hourNow || hour == (hourNow + 1) % 24)
 		{
-			// Within the same hr or second hr and also minutes are less 
-			if(hour == hourNow || min <= minNow)
+			// From helpMin in the first hour, before helpMin in the second
+			if(hour == hourNow ? min >= minNow : min < minNow)
 			{
 				// Player has the key
 				if (CharacterManager.instance.inventory.HasItem(keyID))

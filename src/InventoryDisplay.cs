@@ -30,12 +30,13 @@ public class InventoryDisplay : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Ignores its argument and re-applies the current selection through the Slot overload.
+	/// Re-reads the selected item's name in the current language, then re-applies the selection.
 	/// </summary>
 	public void Select(object obj)
 	{
 		if (selected != null)
 		{
+			selected.item.UpdateText(obj);
 			Select(selected);
 		}
 	}

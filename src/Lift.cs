@@ -52,6 +52,7 @@ public class Lift : MonoBehaviour
 		// Waits for the fade plus 0.7s so the move happens while the screen is dark.
 		yield return new WaitForSeconds(fade.fadeTime + 0.7f);
 
+		SingletonTemplate<LevelManager>.Instance.SaveLevel();
 		Destroy(SingletonTemplate<LevelManager>.Instance.gameObject);
 
 		// Position and direction come from this lift's inspector values and are applied before the

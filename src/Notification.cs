@@ -9,6 +9,7 @@ public class Notification : SingletonTemplate<Notification>
     public Text textObj;
 
     private Queue<string> messageQueue = new Queue<string>();
+    private Queue<Sprite> iconQueue = new Queue<Sprite>();
 
     void Start()
     {
@@ -27,21 +28,15 @@ public class Notification : SingletonTemplate<Notification>
         else
         {
             textObj.text = messageQueue.Dequeue();
+            imageObj.sprite = iconQueue.Dequeue();
         }
     }
 
     public void Notify(string message, bool key = false)
     {
         messageQueue.Enqueue(message);
-        // The icon follows the latest call, even when its message waits behind the one on screen.
-        if(key)
-        {
-            imageObj.sprite = sprites[1];
-        }
-        else
-        {
-            imageObj.sprite = sprites[0];
-        }
+        // Each message shows with the icon of its own call.
+        iconQueue.Enqueue(key ? sprites[1] : sprites[0]);
 
         // Only the first message opens the panel and pauses play. Later ones just queue.
         if (!gameObject.activeSelf)
@@ -49,6 +44,7 @@ public class Notification : SingletonTemplate<Notification>
             gameObject.SetActive(true);
             SingletonTemplate<GameManager>.Instance.Pause();
             textObj.text = messageQueue.Dequeue();
+            imageObj.sprite = iconQueue.Dequeue();
         }
     }
 

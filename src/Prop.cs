@@ -54,7 +54,7 @@ public class Prop : InteractableObject
 
     public override void Interact()
     {
-		// The lock branch unpauses before returning, and the coroutines unpause when they finish.
+		// The locked message's Next unpauses, and the coroutines unpause when they finish.
 		SingletonTemplate<GameManager>.Instance.Pause();
 
 		// Check if this prop requires specific key item to access
@@ -74,7 +74,6 @@ public class Prop : InteractableObject
 			if(hasKey == false)
 			{
 			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(lockedKey));
-			SingletonTemplate<GameManager>.Instance.UnPause();
 			return;
 			}
 		}

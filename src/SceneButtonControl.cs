@@ -123,5 +123,7 @@ public class SceneButtonControl : MonoBehaviour
     public void ResetSave()
     {
         PlayerPrefs.DeleteAll();
+        File.Delete(Path.Combine(Application.persistentDataPath, "save.dat"));
+        btn_continue.SetActive(false);
     }
 }

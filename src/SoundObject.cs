@@ -35,9 +35,14 @@ public class SoundObject : MonoBehaviour
 
     /// <summary>
     /// Fades to silence over fadeTime, then stops and removes the object. 0 or less stops at once.
+    /// A sound that is fading out keeps its fade.
     /// </summary>
     public void Stop(float fadeTime)
     {
+        if (stopping)
+        {
+            return;
+        }
         stopping = true;
         if (fadeTime <= 0)
         {

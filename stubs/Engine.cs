@@ -99,7 +99,8 @@ namespace UnityEngine
         static IEnumerable<Behaviour> AllBehaviours() =>
             objects.ToArray().SelectMany(g => g.components.ToArray()).OfType<Behaviour>();
 
-        static void RunStarts()
+        /// <summary>Runs Start on what is awake and has not started; the host calls it before input, as the engine's frame does.</summary>
+        public static void RunStarts()
         {
             foreach (Behaviour b in AllBehaviours())
                 if (b.awoken && !b.started && b.isActiveAndEnabled)

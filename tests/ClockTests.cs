@@ -73,17 +73,18 @@ public class ClockTests : GameTest
         Assert.Matches(@"text Time: 00:\d\d\n", Look());
     }
 
-    // The helipad answers by the rescue window (10:20 to 11:20 here) and the key.
+    // The helipad answers by the helicopter's window (helpHour:20 until the next hour's :20, also
+    // across midnight) and the key.
     [Theory]
-    [InlineData(9, 59f, true, "The sky is empty.")]
-    [InlineData(10, 20f, false, "The helicopter is circling above!")]
-    [InlineData(11, 20f, false, "The helicopter is circling above!")]
-    [InlineData(11, 21f, true, "The sky is empty.")]
-    public void HelipadSaysWhyNoEscape(int hours, float mins, bool key, string line)
+    [InlineData(10, 19f, 10, true, "The sky is empty.")]
+    [InlineData(10, 20f, 10, false, "The helicopter is circling above!")]
+    [InlineData(0, 19f, 23, false, "The helicopter is circling above!")]
+    [InlineData(11, 20f, 10, true, "The sky is empty.")]
+    public void HelipadSaysWhyNoEscape(int hours, float mins, int helpHour, bool key, string line)
     {
         NewGame();
         if (key) CharacterManager.instance.inventory.AddItem(Find<Prop>("Safe").itemContained[0].GetComponent<ItemBase>());
-        SetClock(hours, mins, 10, 20);
+        SetClock(hours, mins, helpHour, 20);
         Find<Escape>("Helipad").Interact();
         Run("tap DialogueNext");
         Assert.Contains("text DialogueText: " + line, Look());

@@ -60,11 +60,13 @@ public class DoorLiftStairsTests : GameTest
         Assert.Equal(opens, !Look().Contains("sprite OfficeDoor"));
     }
 
-    // Job 9: without the lift key a dialogue says so; with it the lift panel opens and a floor button takes the player to that floor at the lift.
+    // Job 9: without the lift key a dialogue says so; with it the lift panel opens and a floor button takes the player to that floor at the lift; back down, the level is as it was left.
     [Fact]
     public void LiftNeedsItsKeyThenTakesThePlayerToTheFloor()
     {
         NewGame();
+        Stand(16, 0.5f, 0, 1);
+        Run("tap InteractButton");                                  // opens WardDoor
         Stand(20, -0.5f, 0, -1);
         Run("tap InteractButton", "tap DialogueNext");
         Assert.Contains("text DialogueText: The lift needs a key.", Look());
@@ -82,6 +84,11 @@ public class DoorLiftStairsTests : GameTest
         Assert.Contains("sprite Player (20.00, -1.00)", Look());
         Assert.False(Open("LiftUI"));
         Assert.Equal(GameManager.GameState.RUN, GameManager.Instance.State);
+
+        Run("wait 1", "tap InteractButton", "tap Floor1", "wait 3");
+        Assert.Equal("NewGame", host.SceneName);
+        Assert.DoesNotContain("sprite WardDoor", Look());
+        Assert.Empty(Find<Prop>("Shelf").itemContained);
     }
 
     // Job 10: walking onto the stairs at x=33 saves the level, fades and moves the player to Level2 at (31, 0); back down, the level is as it was left.
@@ -94,7 +101,7 @@ public class DoorLiftStairsTests : GameTest
         Stand(31, 0, 1, 0);
         Run("drag 100 0", "wait 1", "release");
         Assert.Contains("image Screen Fade: GUI/black", Look());
-        Run("wait 5");
+        Run("wait 6");                                              // and 1 s of fade-in
         Assert.Equal("Level2", host.SceneName);
         Assert.Contains("sprite Player (31.00, 0.00)", Look());
 

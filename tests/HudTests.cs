@@ -1,8 +1,9 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class HudTests : GameTest
 {
-    static int PortraitState => Find<UnityEngine.Animator>("Portrait").GetInteger("State");
+    int PortraitState => int.Parse(Regex.Match(Look(), @"animator Portrait: State (\d)").Groups[1].Value);
 
     /// <summary>With the flashlight off, stands by the ward zombie so it comes to hit every 2 s.</summary>
     void MeetWardZombie()

@@ -62,6 +62,7 @@ public class InventoryTests : GameTest
 
         Search(12, -0.5f, -1, 0);
         Assert.Contains("text NotificationText: Picked up Torn Note.", Look());
+        Assert.Contains("image NotificationIcon: GUI/notice\n", Look());
         Run("tap NotificationNext");
         Assert.Contains("text NotificationText: Picked up Lift Key.", Look());
         Assert.Contains("image NotificationIcon: GUI/notice_key", Look());
@@ -84,7 +85,7 @@ public class InventoryTests : GameTest
         Assert.Contains("text ItemName: 电池", Look());
         Assert.Contains("text UseButtonLabel: 使用", Look());
 
-        Run("tap CloseInventory", "tap English", "tap InventoryButton", "tap Slot_Battery");
+        Run("tap English");                                         // with the inventory open
         Assert.Contains("text ItemName: Battery", Look());
         Assert.Contains("text CloseInventoryLabel: Close", Look());
     }
@@ -102,7 +103,7 @@ public class InventoryTests : GameTest
         Run("tap InteractButton");
         for (int i = 0; i < 6; i++) Run("tap DialogueNext");
         Stand(33, 0, 1, 0);
-        Run("wait 5.5");
+        Run("wait 6.5");
         Assert.Equal("Level2", host.SceneName);
         Stand(28, 0.5f, 0, 1);
         Run("tap InteractButton");

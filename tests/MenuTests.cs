@@ -4,7 +4,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // Job 1: menu music; Play fades out to a new game; Continue shows only once a save exists and continues it; Reset save clears the stored settings.
+    // Job 1: menu music; Play fades out to a new game; Continue shows only once a save exists and continues it; Reset save removes the save and the stored settings.
     [Fact]
     public void MainMenuStartsContinuesOnlyWithASaveAndResets()
     {
@@ -24,13 +24,38 @@ public class MenuTests : GameTest
         Assert.True(File.Exists(Path.Combine(dataPath, "save.dat")));
         Assert.Contains("button Continue", Look());
 
-        PlayerPrefs.SetInt("SAVE", 1);
-        Run("tap ResetSave");
-        Assert.False(PlayerPrefs.HasKey("SAVE"));
-
         Run("tap Continue", "wait 4");
         Assert.Equal("LoadGame", host.SceneName);
         Assert.Equal(24f, CharacterManager.instance.transform.position.x, 0.01f);
+
+        Run("tap MenuButton", "wait 3.5");
+        PlayerPrefs.SetInt("SAVE", 1);
+        Run("tap ResetSave");
+        Assert.False(PlayerPrefs.HasKey("SAVE"));
+        Assert.False(File.Exists(Path.Combine(dataPath, "save.dat")));
+        Assert.DoesNotContain("button Continue", Look());
+        Assert.DoesNotContain("button Continue", new Host(dataPath).Look());
+    }
+
+    // The menu's Start runs before the first command, so Play as the first command stops the menu music.
+    [Fact]
+    public void PlayAsTheFirstCommandStopsTheMenuMusic()
+    {
+        Run("tap Play");
+        Assert.Contains("[sound] stop mainmenu", Heard);
+        Assert.Equal("MainMenu", host.SceneName);
+    }
+
+    // Background music is one at a time: the credits' music gives way to the menu's own, which Play stops.
+    [Fact]
+    public void NoMenuMusicPlaysOnAfterTheCreditsAndPlay()
+    {
+        NewGame();
+        GameManager.Instance.EndCredits();
+        Run("wait 24");
+        Assert.Equal("MainMenu", host.SceneName);
+        NewGame();
+        Assert.Null(GameObject.Find("mainmenu"));
     }
 
     // Job 2: the donation window opens, Donate opens the page in the browser, Close hides the window.

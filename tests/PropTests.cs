@@ -59,7 +59,7 @@ public class PropTests : GameTest
         Assert.EndsWith(" Battery.", Search(12, 2, 1).Single());                           // Crate
     }
 
-    // Rule: the key lock is checked first, then the story, then the emptied state, then the pickup (each row lifts one condition).
+    // Rule: the key lock is checked first, then the story, then the emptied state, then the pickup (each row lifts one condition); play stays paused until the answer is read.
     [Theory]
     [InlineData(false, true, true, "It's locked. Something must open it.")]
     [InlineData(true, true, true, "A patient chart, the last entry scrawled. | \"Light hurts them. Keep the lights on.\"")]
@@ -77,7 +77,10 @@ public class PropTests : GameTest
             safe.itemContained.Clear();
         }
         safe.Interact();
+        Run("wait 1");
+        Assert.Equal(GameManager.GameState.PAUSE, GameManager.Instance.State);
         Assert.Equal(expected, string.Join(" | ", Read()));
+        Assert.Equal(GameManager.GameState.RUN, GameManager.Instance.State);
     }
 
     // Rule: one short of a full stack the item stacks and the prop empties; at a full stack it is refused, the count stays and the prop keeps its item.

@@ -78,6 +78,9 @@ public class SaveTests : GameTest
         Stand(28.9f, -7, 1, 0);
         Run("wait 24");
         Assert.Contains("text GameOverText: You died.", Look());
+        Vector3 at = CharacterManager.instance.transform.position;
+        Run("drag 100 0", "wait 1", "release");
+        Assert.True(CharacterManager.instance.transform.position == at);  // the fade covers the joystick
 
         Run("tap WatchAd", "wait 1");
         Assert.Contains("[ad] rewardedVideo played to its end", Heard);
