@@ -169,7 +169,7 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.transform.localPosition = new Vector3(0, 0, -10);
         Add<Camera>(camera, c => c.orthographicSize = 5f);
-        Add<CameraMovement>(camera, c => { c.player = player; c.offset = Vector3.zero; });
+        Add<CameraMovement>(camera, c => { c.player = player; c.offset = Vector3.zero; c.LerpReactionSpeed = 0.1f; });
         Sprite(Obj("Background", camera.transform), "Backgrounds/darkness");
 
         // The HUD canvas.

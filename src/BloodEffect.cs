@@ -66,10 +66,11 @@ public class BloodEffect : MonoBehaviour
             else
             {
                 image.sprite = effects[0];
-                // The injured ambience starts once and keeps playing while health stays in this
-                // range.
-                if(sound == null)
+                // The injured ambience starts once, in place of the near-death one, and keeps
+                // playing while health stays in this range.
+                if(sound == null || sound.name != "stuart_state_injured")
                 {
+                    SingletonTemplate<AudioManager>.Instance.StopAmbient(sound);
                     sound = SingletonTemplate<AudioManager>.Instance.PlayAmbience("stuart_state_injured");
                 }
             }

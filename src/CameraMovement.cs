@@ -31,8 +31,9 @@ public class CameraMovement : MonoBehaviour
 
         Vector3 newPos = player.GetComponent<Transform>().position + offset;
         newPos.z = transform.position.z; // static depth (instead: += for dynamic depth)
-        // Closes 10% of the remaining gap each frame, so the follow speed depends on frame rate.
-        transform.position = Vector3.Lerp(transform.position, newPos, 0.1f);
+        // Closes LerpReactionSpeed of the remaining gap each frame, so the follow speed depends on
+        // frame rate.
+        transform.position = Vector3.Lerp(transform.position, newPos, LerpReactionSpeed);
         
     }
 }

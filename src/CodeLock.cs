@@ -42,6 +42,11 @@ public class CodeLock : MonoBehaviour
 
 	public void Input(int _number)
 	{
+		// Digits pressed after the last one, while a wrong code waits to close, are ignored.
+		if(inputCode.Length >= code.Length)
+		{
+			return;
+		}
 		inputCode += _number;
 
 		// Lights one indicator per typed digit, so key needs at least code.Length images.
@@ -57,7 +62,7 @@ public class CodeLock : MonoBehaviour
 				SingletonTemplate<AudioManager>.Instance.PlaySFX("door_keypad_accept");
 				// Unlock is started on the door, so it keeps running after this panel is
 				// deactivated below.
-				StartCoroutine(door.Unlock());
+				door.StartCoroutine(door.Unlock());
 				gameObject.SetActive(false);
 				SingletonTemplate<GameManager>.Instance.UnPause();
 				ui.Enable();

@@ -74,8 +74,8 @@ public class Enemy : MonoBehaviour
         
         RaycastHit2D[] hits = new RaycastHit2D[2];
 
-        hits[0] = Physics2D.Raycast(transform.position, leftRay, avoidanceDistance);
-        hits[1] = Physics2D.Raycast(transform.position, rightRay, avoidanceDistance);
+        hits[0] = Physics2D.Raycast(transform.position, leftRay, avoidanceDistance, obstacleLayer);
+        hits[1] = Physics2D.Raycast(transform.position, rightRay, avoidanceDistance, obstacleLayer);
 
         for (int i = 0; i < hits.Length; i++)
         {

@@ -102,7 +102,7 @@ public class JoyControl : MonoBehaviour
     {
         // Force only while the stick is off centre and a drag is active; animation still updates
         // every step.
-        if (!joystick_FG.GetComponent<RectTransform>().anchoredPosition.Equals((object)Vector3.zero) && isMoving)
+        if (!joystick_FG.GetComponent<RectTransform>().anchoredPosition.Equals((object)Vector2.zero) && isMoving)
         { // if joystick foreground is not in the middle
             character.GetComponent<Rigidbody2D>().AddForce(CharacterManager.instance.direction * CharacterManager.instance.movementSpeed);
         }

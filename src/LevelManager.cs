@@ -22,6 +22,19 @@ public class LevelManager : SingletonTemplate<LevelManager>
         public StoryTrigger.StoryTriggerModel[] storyTriggers;
     }
 
+    /// <summary>
+    /// A level's manager belongs to its scene: the one kept from the level left before makes way
+    /// for this one.
+    /// </summary>
+    protected override void Awake()
+    {
+        if (Instance)
+        {
+            DestroyImmediate(Instance.gameObject);
+        }
+        base.Awake();
+    }
+
     void Start()
     {
         StartCoroutine(RestoreLevel());

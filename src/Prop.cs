@@ -125,8 +125,9 @@ public class Prop : InteractableObject
 			}
 		}
 
-		// Get items from it
-		foreach (var item in itemContained)
+		// Get items from it; a copy is walked, so each item taken leaves the list and one that did
+		// not fit stays in the prop.
+		foreach (var item in itemContained.ToArray())
 		{
 			var itemComponent = (ItemBase)item.GetComponent<ItemBase>();
 			if( CharacterManager.instance.inventory.AddItem(itemComponent) )
@@ -140,7 +141,7 @@ public class Prop : InteractableObject
 				{
 					SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_item");
 				}
-				itemContained = null;
+				itemContained.Remove(item);
 			}
 			else{
 				SingletonTemplate<Notification>.Instance.Notify(string.Format(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(invFullKey)[0], itemComponent.itemName), false);

@@ -232,9 +232,9 @@ public class RoomLight : MonoBehaviour
             }
             else
             {
-                // Runs on every cooldown frame; the first frame removes the overlay and later
-                // frames repeat the call on the same reference.
-                Destroy(objToInstantiate.gameObject);
+                // Runs on every cooldown frame; the first frame removes the overlay, and a light
+                // that spawned none has nothing to remove.
+                Destroy(objToInstantiate);
 
                 coolDownTimer -= Time.deltaTime;
 

@@ -42,9 +42,8 @@ public class Save : MonoBehaviour
                 BinaryFormatter bf = new BinaryFormatter();
                 // The binder limits which types a save file may create.
                 bf.Binder = new SaveDataBinder();
-                FileStream file = File.Open(Application.persistentDataPath + "/save" + i + ".dat", FileMode.Open);
-                saveDatas.Add((SaveData)bf.Deserialize(file));
-                file.Close();
+                using (FileStream file = File.Open(Application.persistentDataPath + "/save" + i + ".dat", FileMode.Open))
+                    saveDatas.Add((SaveData)bf.Deserialize(file));
             }
         }
         // A "SAVE" flag of 0 marks that no slot exists yet.

@@ -24,11 +24,10 @@ public class SaveLoadManager
             BinaryFormatter bf = new BinaryFormatter();
             // Loading is limited by the binder; saving takes any serializable object.
             bf.Binder = new SaveModelBinder();
-            FileStream stream = new FileStream(location, FileMode.Open);
-
-            T obj = (T)bf.Deserialize(stream);
-            stream.Close();
-            return obj;
+            using (FileStream stream = new FileStream(location, FileMode.Open))
+            {
+                return (T)bf.Deserialize(stream);
+            }
         }
 
         // A missing file gives default(T): null for classes and zeroed fields for structs.

@@ -9,12 +9,12 @@ public class SingletonTemplate<T> : MonoBehaviour where T : MonoBehaviour
 
     protected virtual void Awake()
     {
-        // An existing instance has its component removed before the found one is registered.
+        // An existing instance is kept: this new copy is removed before the found one is registered.
         if (SingletonTemplate<T>.Instance)
         {
             Debug.Log(SingletonTemplate<T>.Instance.gameObject.name + " already exists.");
             Debug.Log(this.gameObject.name + " is destroyed.");
-            DestroyImmediate(SingletonTemplate<T>.Instance);
+            DestroyImmediate(this);
         }
 
         var instance = FindObjectOfType<T>();

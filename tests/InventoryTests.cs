@@ -121,6 +121,20 @@ public class InventoryTests : GameTest
         Assert.DoesNotContain("LogPage1", Look());
     }
 
+    // Rule: a second copy of a kept manager, as a scene holding one would bring, is removed; the kept one stays with what it holds.
+    [Fact]
+    public void SecondCopyOfAManagerIsRemovedAndTheKeptOneStays()
+    {
+        NewGame();
+        LogManager kept = LogManager.Instance;
+        kept.Logged("story_bed");
+        new UnityEngine.GameObject("LogManager2").AddComponent<LogManager>();
+        host.Frame();
+        Assert.Same(kept, LogManager.Instance);
+        Assert.Equal("story_bed", System.Linq.Enumerable.Single(LogManager.Instance.GetLoggedLevels(1)).logKey);
+        Assert.Null(UnityEngine.GameObject.Find("LogManager2"));
+    }
+
     // A battery is used only below its share of a full charge, and refills to replenishAmount.
     [Theory]
     [InlineData(74.9f, true)]

@@ -99,4 +99,18 @@ public class PropTests : GameTest
         Assert.Equal(held == 2, Find<Prop>("Bin").SaveModel().itemContainedIDs?.Single() == Scenes.BatteryId);
         Assert.Equal(new[] { again }, Search(8, -2, -1));
     }
+
+    // Rule: of a prop's items, the one taken leaves it and the one refused stays in it.
+    [Fact]
+    public void RefusedItemStaysWhenAnotherIsTaken()
+    {
+        NewGame();
+        Search(0, -2, -1);                               // Cabinet
+        Search(4, -2, -1);                               // Locker: a full stack of two
+        Prop bin = Find<Prop>("Bin");
+        bin.itemContained.Add(Find<Prop>("Desk").itemContained[0]);
+        Assert.Equal(new[] { "You can't carry another Battery.", "Picked up Blood Bag." }, Search(8, -2, -1));
+        Assert.Equal(Scenes.BatteryId, bin.SaveModel().itemContainedIDs.Single());
+        Assert.Equal(new[] { "You can't carry another Battery." }, Search(8, -2, -1));
+    }
 }

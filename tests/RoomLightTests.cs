@@ -31,4 +31,15 @@ public class RoomLightTests : GameTest
         Assert.Contains(Overlay, Look());
         Assert.Equal(3, Count(Heard, "play lightswitch_on"));
     }
+
+    // Rule: a light switched on with no overlay of its own still runs its light time and cooldown, then switches off.
+    [Fact]
+    public void LightWithNoOverlayStillCoolsDown()
+    {
+        NewGame();
+        Find<RoomLight>("Level1_RoomType1").SetTriggerOn(true);
+        Run("wait 15.3");
+        Assert.Contains("[sound] play lightswitch_off", Heard);
+        Assert.DoesNotContain(Overlay, Look());
+    }
 }

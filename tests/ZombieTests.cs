@@ -155,6 +155,19 @@ public class ZombieTests : GameTest
         Assert.Equal(cowers, State(zombie) == "COWER");
     }
 
+    // Rule: the avoidance rays push a zombie from a wall ahead, not from the player ahead.
+    [Fact]
+    public void AvoidanceRaysSeeWallsOnly()
+    {
+        NewGame();
+        Enemy ward = Find<Enemy>("WardZombie");
+        ward.view = Vector2.up;
+        Stand(28, -6.5f, 0, -1);
+        Assert.True(ward.CollisionAvoidance() == Vector3.zero);
+        ward.transform.position = new Vector3(28, 2.8f, 0);
+        Assert.True(ward.CollisionAvoidance().y < 0);
+    }
+
     // Rule: a hiding zombie stays hidden for hideDuration (5 s) after it last entered HIDE, then goes idle.
     [Theory]
     [InlineData("WardZombie", 4.8f, "HIDE")]
