@@ -16,7 +16,7 @@ public class Battery : ItemBase
         // adding.
         if(CharacterManager.instance.batteryLife < replenishAmount * minAmountToUse)
         {
-            SingletonTemplate<AudioManager>.Instance.PlaySFX("consume_battery");
+            AudioManager.Instance.PlaySFX("consume_battery");
 		    CharacterManager.instance.batteryLife = replenishAmount;
             this.stack--;
             return true;

@@ -49,7 +49,7 @@ public class BloodEffect : MonoBehaviour
             {
                 // effects needs at least three sprites, in the order hurt, near death, dead.
                 image.sprite = effects[2];
-                SingletonTemplate<AudioManager>.Instance.StopAmbient(sound);
+                AudioManager.Instance.StopAmbient(sound);
             }
             else if(CharacterManager.instance.healthPoint <= 30)
             {
@@ -58,10 +58,10 @@ public class BloodEffect : MonoBehaviour
                 // range.
                 if(sound)
                 {
-                    SingletonTemplate<AudioManager>.Instance.StopAmbient(sound);
+                    AudioManager.Instance.StopAmbient(sound);
                     sound = null;
                 }
-                sound = SingletonTemplate<AudioManager>.Instance.PlayAmbience("stuart_state_neardeath");
+                sound = AudioManager.Instance.PlayAmbience("stuart_state_neardeath");
             }
             else
             {
@@ -70,14 +70,14 @@ public class BloodEffect : MonoBehaviour
                 // playing while health stays in this range.
                 if(sound == null || sound.name != "stuart_state_injured")
                 {
-                    SingletonTemplate<AudioManager>.Instance.StopAmbient(sound);
-                    sound = SingletonTemplate<AudioManager>.Instance.PlayAmbience("stuart_state_injured");
+                    AudioManager.Instance.StopAmbient(sound);
+                    sound = AudioManager.Instance.PlayAmbience("stuart_state_injured");
                 }
             }
         }
         else
         {
-            SingletonTemplate<AudioManager>.Instance.StopAmbient(sound);
+            AudioManager.Instance.StopAmbient(sound);
             sound = null;
             StopPulsing();
             SetInactive();

@@ -11,7 +11,7 @@ public class Bloodbag : ItemBase
         // A stack is consumed only when Heal reports it healed. Otherwise nothing is used.
         if(CharacterManager.instance.Heal(healAmount))
         {
-            SingletonTemplate<AudioManager>.Instance.PlaySFX("consume_bloodbag");
+            AudioManager.Instance.PlaySFX("consume_bloodbag");
             this.stack--;
             return true;
         }

@@ -46,7 +46,7 @@ public class CZBehaviour : MonoBehaviour
     void Update()
     {
         // While paused neither transitions nor state updates run.
-        if (SingletonTemplate<GameManager>.Instance.State == GameManager.GameState.PAUSE)
+        if (GameManager.Instance.State == GameManager.GameState.PAUSE)
         {
             return;
         }

@@ -52,7 +52,7 @@ public class CZIdle : BaseState
         {
             // Random.Range with ints excludes the upper bound, so this picks clip 1 or 2.
             int sfxID = Random.Range(1, 3);
-            SingletonTemplate<AudioManager>.Instance.PlaySFX3D("zombie_blind_idle" + sfxID, transform.position, 1, 15f);
+            AudioManager.Instance.PlaySFX3D("zombie_blind_idle" + sfxID, transform.position, 1, 15f);
 
             // The player's position is re-targeted once a second rather than every frame.
             timeBetweenSearch = 1f;

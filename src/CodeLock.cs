@@ -32,7 +32,7 @@ public class CodeLock : MonoBehaviour
 	{
 		inputCode = string.Empty;
 		index = 0;
-		SingletonTemplate<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 		for (int i = 0; i < key.Length; i++)
 		{
 			key[i].enabled = false;
@@ -59,12 +59,12 @@ public class CodeLock : MonoBehaviour
 			if(inputCode.Equals(code))
 			{
 				unlock = true;
-				SingletonTemplate<AudioManager>.Instance.PlaySFX("door_keypad_accept");
+				AudioManager.Instance.PlaySFX("door_keypad_accept");
 				// Unlock is started on the door, so it keeps running after this panel is
 				// deactivated below.
 				door.StartCoroutine(door.Unlock());
 				gameObject.SetActive(false);
-				SingletonTemplate<GameManager>.Instance.UnPause();
+				GameManager.Instance.UnPause();
 				ui.Enable();
 			}
 			else
@@ -76,10 +76,10 @@ public class CodeLock : MonoBehaviour
 
 	IEnumerator Wrong()
 	{
-		SingletonTemplate<AudioManager>.Instance.PlaySFX("door_keypad_denied");
+		AudioManager.Instance.PlaySFX("door_keypad_denied");
 		yield return new WaitForSeconds(3f);
 		gameObject.SetActive(false);
-		SingletonTemplate<GameManager>.Instance.UnPause();
+		GameManager.Instance.UnPause();
 		ui.Enable();
 	}
 }

@@ -14,7 +14,7 @@ public class CowerState : BaseState
         Vector3 pos = transform.position;
         // The sound is placed at a fixed depth rather than the enemy's own z.
         pos.z = -9.647237f;
-        SingletonTemplate<AudioManager>.Instance.PlaySFX3D(reactSFXName, pos, .0f, 15f);
+        AudioManager.Instance.PlaySFX3D(reactSFXName, pos, .0f, 15f);
     }
 
     public override void Exit(GameObject go)

@@ -12,7 +12,7 @@ public class DialogueItem : ItemBase
 	/// </summary>
 	public override bool Use()
 	{
-		SingletonTemplate<Dialogue>.Instance.BeginDisplay(texts);
+		Dialogue.Instance.BeginDisplay(texts);
 
 		return true;
 	}
@@ -22,7 +22,7 @@ public class DialogueItem : ItemBase
 	/// </summary>
 	public override void UpdateText(object obj)
 	{
-        itemName = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(itemNameKey)[0];
-        texts = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(descriptionKey);
+        itemName = LocalizeManager.Instance.GetLocalizeText(itemNameKey)[0];
+        texts = LocalizeManager.Instance.GetLocalizeText(descriptionKey);
 	}
 }

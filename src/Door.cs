@@ -46,8 +46,8 @@ public class Door : InteractableObject
 		else
 		{
 			StartCoroutine(Unlock());
-               SingletonTemplate<AudioManager>.Instance.PlaySFX(doorSFXName);
-			SingletonTemplate<GameManager>.Instance.State = GameManager.GameState.RUN;
+               AudioManager.Instance.PlaySFX(doorSFXName);
+			GameManager.Instance.State = GameManager.GameState.RUN;
         }
 	}
 

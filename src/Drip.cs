@@ -63,7 +63,7 @@ public class Drip : Prop
     {
         if (interacted)
         {
-            SingletonTemplate<Notification>.Instance.Notify(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(emptyKey)[0], false);
+            Notification.Instance.Notify(LocalizeManager.Instance.GetLocalizeText(emptyKey)[0], false);
             return;
         }
         else
@@ -79,11 +79,11 @@ public class Drip : Prop
                 // Sets the field, not the property, which is why the sprite is swapped by hand
                 // above.
                 interacted = true;
-                SingletonTemplate<Notification>.Instance.Notify(string.Format(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(pickUpKey)[0], item.itemName), false);
-                SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_item");
+                Notification.Instance.Notify(string.Format(LocalizeManager.Instance.GetLocalizeText(pickUpKey)[0], item.itemName), false);
+                AudioManager.Instance.PlaySFX("pickup_item");
             }
             else{
-                SingletonTemplate<Notification>.Instance.Notify(string.Format(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(invFullKey)[0], item.itemName), false);
+                Notification.Instance.Notify(string.Format(LocalizeManager.Instance.GetLocalizeText(invFullKey)[0], item.itemName), false);
 
             }
         }

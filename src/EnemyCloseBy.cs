@@ -12,7 +12,7 @@ public class EnemyCloseBy : MonoBehaviour
         Collider2D[] enemies = Physics2D.OverlapCircleAll(transform.position, radius, enemyLayer.value);
 
         // Posted every frame, even when the count hasn't changed.
-        SingletonTemplate<EventSystem.EventManager>.Instance.PostNotification(EventSystem.TYPES.ENEMY_AMOUNT_CLOSEBY, enemies.Length);
+        EventSystem.EventManager.Instance.PostNotification(EventSystem.TYPES.ENEMY_AMOUNT_CLOSEBY, enemies.Length);
 
     }
 

@@ -23,10 +23,10 @@ public class Escape : InteractableObject
 		// Escape is open while the helicopter is there: from helpHour:helpMin until helpMin of the
 		// next hour, 23 wrapping to 0. For example, with helpHour 3 and helpMin 20, 3:20 and 4:19
 		// pass, 3:19 and 4:20 fail.
-		int hour = SingletonTemplate<GameManager>.Instance.hours;
-		float min = SingletonTemplate<GameManager>.Instance.mins;
-		int hourNow = SingletonTemplate<GameManager>.Instance.helpHour;
-		int minNow = SingletonTemplate<GameManager>.Instance.helpMin;
+		int hour = GameManager.Instance.hours;
+		float min = GameManager.Instance.mins;
+		int hourNow = GameManager.Instance.helpHour;
+		int minNow = GameManager.Instance.helpMin;
 
 		// Is the heli close enough?
 		if (hour == hourNow || hour == (hourNow + 1) % 24)
@@ -41,14 +41,14 @@ public class Escape : InteractableObject
 				}
                 else
                 {
-                    SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(helicopterNearbyDialogueKey));
+                    Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(helicopterNearbyDialogueKey));
                 }
 				// Return keeps an in-window visit from also showing the empty message.
 				return;
 			}
 		}
         // Heli too far, show empty message
-        SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(emptyDialogueKey));
+        Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(emptyDialogueKey));
 	}
 
 	IEnumerator EndGame()
@@ -58,14 +58,14 @@ public class Escape : InteractableObject
 		// Waits for the fade plus 0.8s so the escape dialogue opens on a dark screen.
 		yield return new WaitForSeconds(fade.fadeTime + 0.8f);
 
-		SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(escapeDialogueKey));
+		Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(escapeDialogueKey));
 		// Credits start only after the player has closed the escape dialogue.
-		while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+		while (Dialogue.Instance.gameObject.activeSelf == true)
 		{
 			yield return null;
 		}
 
-		SingletonTemplate<GameManager>.Instance.EndCredits();
+		GameManager.Instance.EndCredits();
 	}
 
 	IEnumerator ChangeScene()
@@ -73,12 +73,12 @@ public class Escape : InteractableObject
 		fade.fadeTime = 2f;
 		// Fade out screen
 		fade.FadeOut();
-		SingletonTemplate<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 		yield return new WaitForSeconds(fade.fadeTime + 0.8f);
 
 		fadeDone = true;
 
-		SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(escapeDialogueKey));
+		Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(escapeDialogueKey));
 	}
 
 	#region Outline

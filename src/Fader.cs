@@ -78,9 +78,9 @@ public class Fader : MonoBehaviour
         }
 
         // GameManager is told the screen is black only if one exists.
-        if (fadeImage.color.a >= 1 && SingletonTemplate<GameManager>.Instance)
+        if (fadeImage.color.a >= 1 && GameManager.Instance)
         {
-            SingletonTemplate<GameManager>.Instance.fadeToBlack = true;
+            GameManager.Instance.fadeToBlack = true;
         }
     }
 

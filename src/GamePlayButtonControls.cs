@@ -34,7 +34,7 @@ public class GamePlayButtonControls : MonoBehaviour
     {
         RayCasting();
         if (lightToggler && CharacterManager.instance.batteryLife > 0
-            && SingletonTemplate<GameManager>.Instance.State == GameManager.GameState.RUN)
+            && GameManager.Instance.State == GameManager.GameState.RUN)
         {
             // Adds the rate, so batteryDrainRate must be negative to drain; draining stops once
             // battery reaches 0 but can pass below it in the last frame.

@@ -19,7 +19,7 @@ public class HideState : BaseState
 
         Vector3 pos = transform.position;
         pos.z = -9.647237f;
-        SingletonTemplate<AudioManager>.Instance.PlaySFX3D(reactSFXName, pos, 0f, 15f);
+        AudioManager.Instance.PlaySFX3D(reactSFXName, pos, 0f, 15f);
 
         go.GetComponent<Animator>().SetInteger("State", 3);
         navMesh = go.GetComponent<NavMeshAgent2D>();

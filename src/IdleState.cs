@@ -92,7 +92,7 @@ public class IdleState : BaseState
             int patrolID = Random.Range(1, 3);
             Vector3 pos = transform.position;
             pos.z = -9.647237f;
-            SingletonTemplate<AudioManager>.Instance.PlaySFX3D("zombie_boss_idle" + patrolID, pos, .0f, 15f);
+            AudioManager.Instance.PlaySFX3D("zombie_boss_idle" + patrolID, pos, .0f, 15f);
             waypoints = newPath;
             waypointIndex = 0;
         }

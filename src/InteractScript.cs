@@ -12,7 +12,7 @@ public class InteractScript : MonoBehaviour
     public void Interact()
     {
         // The state is set to PAUSE before dispatch, and the target decides when play resumes.
-        SingletonTemplate<GameManager>.Instance.State = GameManager.GameState.PAUSE;
+        GameManager.Instance.State = GameManager.GameState.PAUSE;
         target.Interact();
     }
 }

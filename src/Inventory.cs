@@ -160,7 +160,7 @@ public class Inventory : MonoBehaviour
 		{
 			// Saved ids index PrefabDatabase.items. Each item's saved state is loaded before it is
 			// added.
-			GameObject newItem = GameObject.Instantiate( SingletonTemplate<PrefabDatabase>.Instance.items[itemModel.id] );
+			GameObject newItem = GameObject.Instantiate( PrefabDatabase.Instance.items[itemModel.id] );
 			newItem.transform.SetParent(this.transform);
 			ItemBase script = newItem.GetComponent<ItemBase>();
 			script.LoadModel(itemModel);

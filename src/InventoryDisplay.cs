@@ -21,7 +21,7 @@ public class InventoryDisplay : MonoBehaviour
 	private void Awake()
 	{
 		audioSource = GetComponent<AudioSource>();
-		SingletonTemplate<EventSystem.EventManager>.Instance.AddListener(EventSystem.TYPES.LOCALIZATION_UPDATE_FIELDS, Select);
+		EventSystem.EventManager.Instance.AddListener(EventSystem.TYPES.LOCALIZATION_UPDATE_FIELDS, Select);
 	}
 
 	private void Start()
@@ -69,13 +69,13 @@ public class InventoryDisplay : MonoBehaviour
 				}
 			}
 		}
-		SingletonTemplate<AudioManager>.Instance.PlaySFX("inventory_open");
+		AudioManager.Instance.PlaySFX("inventory_open");
 	}
 
 	public void DeActivate()
 	{
 		base.gameObject.SetActive(false);
-		SingletonTemplate<AudioManager>.Instance.PlaySFX("inventory_close");
+		AudioManager.Instance.PlaySFX("inventory_close");
 	}
 
 	public void Use()

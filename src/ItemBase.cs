@@ -31,7 +31,7 @@ public abstract class ItemBase : MonoBehaviour, IItem
         // name is filled as soon as the object wakes if the texts are already loaded. Start fills
         // it again once every manager is awake. An item that was never active wakes neither, and
         // keeps the itemName it was given.
-        if (SingletonTemplate<LocalizeManager>.Instance)
+        if (LocalizeManager.Instance)
         {
             UpdateText(null);
         }
@@ -79,7 +79,7 @@ public abstract class ItemBase : MonoBehaviour, IItem
     /// </summary>
     public virtual void UpdateText(object obj)
     {
-        itemName = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(itemNameKey)[0];
+        itemName = LocalizeManager.Instance.GetLocalizeText(itemNameKey)[0];
     }
 
     #region Save & Load

@@ -47,14 +47,14 @@ public class LevelManager : SingletonTemplate<LevelManager>
         yield return null;
 
         LevelModel model;
-        if (SingletonTemplate<GameManager>.Instance.levelInfo.TryGetValue(level, out model))
+        if (GameManager.Instance.levelInfo.TryGetValue(level, out model))
         {
             LoadModel(model);
         }
         CharacterManager.instance.currentLevel = level;
 
         // A rewarded ad after death restarts from here.
-        SingletonTemplate<CheckPoint>.Instance.SaveCheckpoint();
+        CheckPoint.Instance.SaveCheckpoint();
     }
 
     /// <summary>
@@ -62,7 +62,7 @@ public class LevelManager : SingletonTemplate<LevelManager>
     /// </summary>
     public void SaveLevel()
     {
-        SingletonTemplate<GameManager>.Instance.levelInfo[level] = SaveModel();
+        GameManager.Instance.levelInfo[level] = SaveModel();
     }
 
     #region Save & Load

@@ -27,14 +27,14 @@ public class Lift : MonoBehaviour
 
 	public void Enable()
 	{
-		SingletonTemplate<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 		ui.Disable();
 		gameObject.SetActive(true);
 	}
 
 	public void Disable()
 	{
-		SingletonTemplate<GameManager>.Instance.UnPause();
+		GameManager.Instance.UnPause();
 		ui.Enable();
 		gameObject.SetActive(false);
 	}
@@ -52,17 +52,17 @@ public class Lift : MonoBehaviour
 		// Waits for the fade plus 0.7s so the move happens while the screen is dark.
 		yield return new WaitForSeconds(fade.fadeTime + 0.7f);
 
-		SingletonTemplate<LevelManager>.Instance.SaveLevel();
-		Destroy(SingletonTemplate<LevelManager>.Instance.gameObject);
+		LevelManager.Instance.SaveLevel();
+		Destroy(LevelManager.Instance.gameObject);
 
 		// Position and direction come from this lift's inspector values and are applied before the
 		// scene change.
 		CharacterManager.instance.transform.position = position;
 		CharacterManager.instance.direction = direction;
-		SingletonTemplate<GameManager>.Instance.ChangeScene(sceneName);
+		GameManager.Instance.ChangeScene(sceneName);
 		
 		// Closes the panel, unpauses, then forces the RUN state.
 		Disable();
-		SingletonTemplate<GameManager>.Instance.State = GameManager.GameState.RUN;
+		GameManager.Instance.State = GameManager.GameState.RUN;
 	}
 }

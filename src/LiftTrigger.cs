@@ -24,7 +24,7 @@ public class LiftTrigger : InteractableObject
 		}
 		else
 		{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(dialogueKey));
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(dialogueKey));
 		}
 	}
 

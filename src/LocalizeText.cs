@@ -20,7 +20,7 @@ public class LocalizeText : MonoBehaviour
 
     public void UpdateText(object message)
     {
-        textUI.text = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(textName)[0];
+        textUI.text = LocalizeManager.Instance.GetLocalizeText(textName)[0];
     }
 
     private void OnDestroy()

@@ -22,7 +22,7 @@ public class LogUI : SingletonTemplate<LogUI>
 
     public void Activate()
     {
-        SingletonTemplate<AudioManager>.Instance.PlaySFX("logsheet_open");
+        AudioManager.Instance.PlaySFX("logsheet_open");
         gameObject.SetActive(true);
         // One slot per level: slot i holds the entries for level i + 1. A level with no entries
         // leaves its slot null, so it shows as empty text.
@@ -30,7 +30,7 @@ public class LogUI : SingletonTemplate<LogUI>
 
         for (int i = 0; i < 5; ++i)
         {
-            LogItem[] textSet = SingletonTemplate<LogManager>.Instance.GetLoggedLevels(i + 1);
+            LogItem[] textSet = LogManager.Instance.GetLoggedLevels(i + 1);
             foreach(var t in textSet)
             {
                 // Appending to a null slot works because string concatenation treats null as
@@ -53,7 +53,7 @@ public class LogUI : SingletonTemplate<LogUI>
 
     public void Close()
     {
-        SingletonTemplate<AudioManager>.Instance.PlaySFX("logsheet_close");
+        AudioManager.Instance.PlaySFX("logsheet_close");
         uiText.text = string.Empty;
         gameObject.SetActive(false);
     }
@@ -64,11 +64,11 @@ public class LogUI : SingletonTemplate<LogUI>
 
         // Subject and location use only the first localized string, while the body joins all of
         // its strings with spaces.
-        temp += string.Format(@"<size=70>{0}</size>" + "\n", SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(subject)[0]);
-        temp += string.Format(@"<color=#868585><size=40>{0}</size></color>" + "\n\n", SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(location)[0]);
+        temp += string.Format(@"<size=70>{0}</size>" + "\n", LocalizeManager.Instance.GetLocalizeText(subject)[0]);
+        temp += string.Format(@"<color=#868585><size=40>{0}</size></color>" + "\n\n", LocalizeManager.Instance.GetLocalizeText(location)[0]);
         temp += "<size=35>";
 
-        var bodytext = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(body);
+        var bodytext = LocalizeManager.Instance.GetLocalizeText(body);
 
         foreach (var item in bodytext)
         {

@@ -51,7 +51,7 @@ public class NZBehaviour : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (SingletonTemplate<GameManager>.Instance.State == GameManager.GameState.PAUSE)
+        if (GameManager.Instance.State == GameManager.GameState.PAUSE)
         {
             // The agent is paused while the game is paused so it doesn't keep walking with the
             // state machine frozen.

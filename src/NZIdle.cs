@@ -51,7 +51,7 @@ public class NZIdle : BaseState
             int idleID = Random.Range(1, 3);
             Vector3 pos = transform.position;
             pos.z = -9.647237f;
-            SingletonTemplate<AudioManager>.Instance.PlaySFX3D("zombie_ward_idle" + idleID, pos, 0f, 15f);
+            AudioManager.Instance.PlaySFX3D("zombie_ward_idle" + idleID, pos, 0f, 15f);
 
             // Wraps after left back to up: index 3 becomes 0.
             faceDir = (faceDir + 1) % directions.Length;

@@ -23,7 +23,7 @@ public class Notification : SingletonTemplate<Notification>
         if (messageQueue.Count <= 0)
         {
             gameObject.SetActive(false);
-            SingletonTemplate<GameManager>.Instance.UnPause();
+            GameManager.Instance.UnPause();
         }
         else
         {
@@ -42,7 +42,7 @@ public class Notification : SingletonTemplate<Notification>
         if (!gameObject.activeSelf)
         {
             gameObject.SetActive(true);
-            SingletonTemplate<GameManager>.Instance.Pause();
+            GameManager.Instance.Pause();
             textObj.text = messageQueue.Dequeue();
             imageObj.sprite = iconQueue.Dequeue();
         }

@@ -23,9 +23,9 @@ public class Portrait : MonoBehaviour
     void Start()
     {
         state = PORTRAIT_STATES.IDLE;
-        SingletonTemplate<EventManager>.Instance.AddListener(TYPES.CHARACTER_DAMAGE,HealthChanges);
-        SingletonTemplate<EventManager>.Instance.AddListener(TYPES.CHARACTER_HEAL, HealthChanges);
-        SingletonTemplate<EventManager>.Instance.AddListener(TYPES.ENEMY_AMOUNT_CLOSEBY, EnemyClose);
+        EventManager.Instance.AddListener(TYPES.CHARACTER_DAMAGE,HealthChanges);
+        EventManager.Instance.AddListener(TYPES.CHARACTER_HEAL, HealthChanges);
+        EventManager.Instance.AddListener(TYPES.ENEMY_AMOUNT_CLOSEBY, EnemyClose);
     }
 
     void Update()

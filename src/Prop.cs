@@ -55,7 +55,7 @@ public class Prop : InteractableObject
     public override void Interact()
     {
 		// The locked message's Next unpauses, and the coroutines unpause when they finish.
-		SingletonTemplate<GameManager>.Instance.Pause();
+		GameManager.Instance.Pause();
 
 		// Check if this prop requires specific key item to access
 		if(lockedItemId >= 0)
@@ -73,7 +73,7 @@ public class Prop : InteractableObject
 			// Key item not found; Show locked message
 			if(hasKey == false)
 			{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(lockedKey));
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(lockedKey));
 			return;
 			}
 		}
@@ -94,15 +94,15 @@ public class Prop : InteractableObject
             {
 				if(interactDialogueKey != string.Empty)
 				{
-                    string[] texts = SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(interactDialogueKey);
+                    string[] texts = LocalizeManager.Instance.GetLocalizeText(interactDialogueKey);
 
 					// Random.Range with ints excludes the upper bound, so any index into texts can
 					// be picked.
-					SingletonTemplate<Dialogue>.Instance.BeginDisplay(texts[Random.Range(0, texts.Length)]);
+					Dialogue.Instance.BeginDisplay(texts[Random.Range(0, texts.Length)]);
 				}
 				else
 				{
-					SingletonTemplate<Notification>.Instance.Notify(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(emptyKey)[0], false);
+					Notification.Instance.Notify(LocalizeManager.Instance.GetLocalizeText(emptyKey)[0], false);
 				}
 				interacted = true;
 				return;
@@ -118,8 +118,8 @@ public class Prop : InteractableObject
 		// Player has not open and have dialogue for it, unlock before dialogue
 		if(beforeDialogueKey != string.Empty)
 		{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(beforeDialogueKey));
-			while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(beforeDialogueKey));
+			while (Dialogue.Instance.gameObject.activeSelf == true)
 			{
 				yield return null;
 			}
@@ -132,24 +132,24 @@ public class Prop : InteractableObject
 			var itemComponent = (ItemBase)item.GetComponent<ItemBase>();
 			if( CharacterManager.instance.inventory.AddItem(itemComponent) )
 			{
-				SingletonTemplate<Notification>.Instance.Notify(string.Format(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(pickUpKey)[0], itemComponent.itemName), itemComponent.key);
+				Notification.Instance.Notify(string.Format(LocalizeManager.Instance.GetLocalizeText(pickUpKey)[0], itemComponent.itemName), itemComponent.key);
 				if(itemComponent.key == true)
 				{
-					SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_special");
+					AudioManager.Instance.PlaySFX("pickup_special");
 				}
 				else
 				{
-					SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_item");
+					AudioManager.Instance.PlaySFX("pickup_item");
 				}
 				itemContained.Remove(item);
 			}
 			else{
-				SingletonTemplate<Notification>.Instance.Notify(string.Format(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(invFullKey)[0], itemComponent.itemName), false);
+				Notification.Instance.Notify(string.Format(LocalizeManager.Instance.GetLocalizeText(invFullKey)[0], itemComponent.itemName), false);
 			}
 		}
 
 		// The after-dialogue waits until the pickup notification has closed.
-		while (SingletonTemplate<Notification>.Instance.gameObject.activeSelf == true)
+		while (Notification.Instance.gameObject.activeSelf == true)
 		{
 			yield return null;
 		}	
@@ -157,14 +157,14 @@ public class Prop : InteractableObject
 		// Player got item from unlock; Has after dialogue
 		if(afterDialogueKey != string.Empty)
 		{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(afterDialogueKey));
-			while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(afterDialogueKey));
+			while (Dialogue.Instance.gameObject.activeSelf == true)
 			{
 				yield return null;
 			}
 		}
 
-		SingletonTemplate<GameManager>.Instance.UnPause();
+		GameManager.Instance.UnPause();
 	}
 
 	IEnumerator StoryCoroutine()
@@ -172,18 +172,18 @@ public class Prop : InteractableObject
 		// Player has not open and have dialogue for it, before dialogue
 		if(beforeDialogueKey != string.Empty && interacted == false)
 		{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(beforeDialogueKey));
-			while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(beforeDialogueKey));
+			while (Dialogue.Instance.gameObject.activeSelf == true)
 			{
 				yield return new WaitForEndOfFrame();
 			}
 		}
 
 		// Show story message
-		SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(storyKey));
-		SingletonTemplate<LogManager>.Instance.Logged(storyKey);
+		Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(storyKey));
+		LogManager.Instance.Logged(storyKey);
 		
-		while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+		while (Dialogue.Instance.gameObject.activeSelf == true)
 		{
 			yield return new WaitForEndOfFrame();
 		}
@@ -191,14 +191,14 @@ public class Prop : InteractableObject
 		// Player got item from unlock; Has after dialogue
 		if(afterDialogueKey != string.Empty && interacted == false)
 		{
-			SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(afterDialogueKey));
-			while (SingletonTemplate<Dialogue>.Instance.gameObject.activeSelf == true)
+			Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(afterDialogueKey));
+			while (Dialogue.Instance.gameObject.activeSelf == true)
 			{
 				yield return new WaitForEndOfFrame();
 			}
 		}
 		
-		SingletonTemplate<GameManager>.Instance.UnPause();
+		GameManager.Instance.UnPause();
 		// Set last so the first-reading checks above still see false.
 		interacted = true;
 	}
@@ -278,7 +278,7 @@ public class Prop : InteractableObject
                 {
                     // Saved ids index PrefabDatabase.items, so that list's order must match the
                     // item ids.
-                    GameObject newItem = GameObject.Instantiate( SingletonTemplate<PrefabDatabase>.Instance.items[itemID] );
+                    GameObject newItem = GameObject.Instantiate( PrefabDatabase.Instance.items[itemID] );
                     itemContained.Add(newItem);
                     newItem.transform.SetParent(this.transform);
                 }

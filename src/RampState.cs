@@ -67,7 +67,7 @@ public class RampState : BaseState
     {
         if(collision.transform.CompareTag("Player") && charging)
         {
-            SingletonTemplate<AudioManager>.Instance.PlaySFX("zombie_boss_attack");
+            AudioManager.Instance.PlaySFX("zombie_boss_attack");
             CharacterManager.instance.TakeDamage(enemy.attackDamage);
             chargeTimer = chargeDuration;
 

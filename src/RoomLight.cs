@@ -64,7 +64,7 @@ public class RoomLight : MonoBehaviour
     public void interact()
     {
         SetTriggerOn(true);
-        SingletonTemplate<AudioManager>.Instance.PlaySFX("lightswitch_on");
+        AudioManager.Instance.PlaySFX("lightswitch_on");
         // Set after the trigger flag, but Update reads both on the next frame, so the order within
         // this call does not matter.
         visualizerName = gameObject.name;
@@ -247,7 +247,7 @@ public class RoomLight : MonoBehaviour
                     soundPos.z = -9.647237f;
                     // 3D playback with range 0 to 50, so the switch-off is heard by distance while
                     // the switch-on is not.
-                    SingletonTemplate<AudioManager>.Instance.PlaySFX3D("lightswitch_off", soundPos, 0, 50);
+                    AudioManager.Instance.PlaySFX3D("lightswitch_off", soundPos, 0, 50);
                     timer = 0;
                     // Reset to the full length so the next interact() gets a complete cooldown.
                     coolDownTimer = coolDownDuration;

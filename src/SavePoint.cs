@@ -22,24 +22,24 @@ public class SavePoint : InteractableObject
 
 	IEnumerator InteractCoroutine()
 	{
-        SingletonTemplate<GameManager>.Instance.Pause();
+        GameManager.Instance.Pause();
 
         // Save
         string path = System.IO.Path.Combine(Application.persistentDataPath, "save.dat");
         // The whole game state comes from GameManager.SaveModel.
-        SaveLoadManager.Save(path, SingletonTemplate<GameManager>.Instance.SaveModel() );
+        SaveLoadManager.Save(path, GameManager.Instance.SaveModel() );
 
-        SingletonTemplate<AudioManager>.Instance.PlaySFX("pickup_special");
+        AudioManager.Instance.PlaySFX("pickup_special");
 
-		SingletonTemplate<Notification>.Instance.Notify(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText("save")[0], false);
+		Notification.Instance.Notify(LocalizeManager.Instance.GetLocalizeText("save")[0], false);
 
         // Stays paused until the save notification closes.
-        while (SingletonTemplate<Notification>.Instance.gameObject.activeSelf == true)
+        while (Notification.Instance.gameObject.activeSelf == true)
 		{
 			yield return new WaitForEndOfFrame();
 		}	
 
-		SingletonTemplate<GameManager>.Instance.UnPause();
+		GameManager.Instance.UnPause();
 	}
 
 	#region Outline

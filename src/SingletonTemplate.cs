@@ -10,15 +10,15 @@ public class SingletonTemplate<T> : MonoBehaviour where T : MonoBehaviour
     protected virtual void Awake()
     {
         // An existing instance is kept: this new copy is removed before the found one is registered.
-        if (SingletonTemplate<T>.Instance)
+        if (Instance)
         {
-            Debug.Log(SingletonTemplate<T>.Instance.gameObject.name + " already exists.");
+            Debug.Log(Instance.gameObject.name + " already exists.");
             Debug.Log(this.gameObject.name + " is destroyed.");
             DestroyImmediate(this);
         }
 
         var instance = FindObjectOfType<T>();
-        SingletonTemplate<T>.Instance = instance;
+        Instance = instance;
         // The found component's object is kept across scene loads.
         DontDestroyOnLoad(instance);
     }
@@ -30,7 +30,7 @@ public class SingletonTemplate<T> : MonoBehaviour where T : MonoBehaviour
         var currentInstance = FindObjectOfType<T>();
         if (!currentInstance)
         {
-            SingletonTemplate<T>.Instance = null;
+            Instance = null;
         }
     }
 }

@@ -14,7 +14,7 @@ public class StoryTrigger : MonoBehaviour
         if (!other.CompareTag("Player") || triggered)
             return;
 
-        SingletonTemplate<Dialogue>.Instance.BeginDisplay(SingletonTemplate<LocalizeManager>.Instance.GetLocalizeText(storyKey));
+        Dialogue.Instance.BeginDisplay(LocalizeManager.Instance.GetLocalizeText(storyKey));
         triggered = true;
     }
 

@@ -28,7 +28,7 @@ public class TriggerScene : MonoBehaviour
 
     IEnumerator ChangeScene()
     {
-        SingletonTemplate<LevelManager>.Instance.SaveLevel();
+        LevelManager.Instance.SaveLevel();
         fade.FadeOut();
         // Real time is used, so the 5 seconds pass even when timeScale is 0.
         yield return new WaitForSecondsRealtime(5.0f);
@@ -39,7 +39,7 @@ public class TriggerScene : MonoBehaviour
         // The player is placed before the scene change so it starts at characterPos.
         CharacterManager.instance.transform.position = characterPos;
         CharacterManager.instance.direction = direction;
-        SingletonTemplate<GameManager>.Instance.ChangeScene(sceneName);
+        GameManager.Instance.ChangeScene(sceneName);
     }
 
     void OnTriggerEnter2D(Collider2D collision)
@@ -49,7 +49,7 @@ public class TriggerScene : MonoBehaviour
             // The dialogue UI is turned off during the move; Awake of the next trigger turns it on
             // again.
             ui.Disable();
-            SingletonTemplate<AudioManager>.Instance.PlaySFX("stuart_staircase");
+            AudioManager.Instance.PlaySFX("stuart_staircase");
             StartCoroutine(ChangeScene());
         }
     }
