@@ -22,7 +22,7 @@ public class AttackState : BaseState
 
     public override void UpdateState(GameObject go)
     {
-        go.GetComponent<Enemy>().view = (CharacterManager.instance.transform.position - base.transform.position).normalized;
+        go.GetComponent<Enemy>().view = (CharacterManager.instance.transform.position - transform.position).normalized;
 
         attackCooldown -= Time.deltaTime;
         if (attackCooldown < 0f)

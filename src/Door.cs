@@ -81,9 +81,7 @@ public class Door : InteractableObject
 
 	public DoorModel SaveModel()
 	{
-		DoorModel model;
-
-		model = new DoorModel();
+		DoorModel model = new DoorModel();
 		model.interacted = interacted;
 		model.locked = locked;
 

@@ -69,7 +69,7 @@ public class Drip : Prop
         else
         {
             // Only the first contained object is offered, and it must carry a Bloodbag.
-            Bloodbag item = (Bloodbag)itemContained[0].GetComponent<Bloodbag>();
+            Bloodbag item = itemContained[0].GetComponent<Bloodbag>();
             if( CharacterManager.instance.inventory.AddItem(item) )
             {   
                 sRenderer.sprite = sprite[0];

@@ -44,26 +44,22 @@ public class GamePlayButtonControls : MonoBehaviour
 
     private float GetMinY(Image skillsImage)
     {
-        float minY = skillsImage.rectTransform.position.y - skillsImage.rectTransform.sizeDelta.y;
-        return minY;
+        return skillsImage.rectTransform.position.y - skillsImage.rectTransform.sizeDelta.y;
     }
 
     private float GetMinX(Image skillsImage)
     {
-        float minX = skillsImage.rectTransform.position.x - skillsImage.rectTransform.sizeDelta.x;
-        return minX;
+        return skillsImage.rectTransform.position.x - skillsImage.rectTransform.sizeDelta.x;
     }
 
     private float GetMaxY(Image skillsImage)
     {
-        float minY = skillsImage.rectTransform.position.y + skillsImage.rectTransform.sizeDelta.y;
-        return minY;
+        return skillsImage.rectTransform.position.y + skillsImage.rectTransform.sizeDelta.y;
     }
 
     private float GetMaxX(Image skillsImage)
     {
-        float minX = skillsImage.rectTransform.position.x + skillsImage.rectTransform.sizeDelta.x;
-        return minX;
+        return skillsImage.rectTransform.position.x + skillsImage.rectTransform.sizeDelta.x;
     }
 
 

@@ -26,8 +26,6 @@ public class Inventory : MonoBehaviour
 		{
 			Debug.Log("HAS ITEM!");
 			
-			// Which item
-			int position = items.IndexOf(_item);
 			if(items[hasItem].AddStack() == true)
 			{
 				pickedItem = true;
@@ -128,8 +126,7 @@ public class Inventory : MonoBehaviour
 
 	public InventoryModel SaveModel()
 	{
-		InventoryModel model;
-		model = new InventoryModel();
+		InventoryModel model = new InventoryModel();
 
 		model.items = new ItemBase.ItemModel[items.Count];
 

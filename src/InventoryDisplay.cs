@@ -26,7 +26,7 @@ public class InventoryDisplay : MonoBehaviour
 
 	private void Start()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -43,10 +43,9 @@ public class InventoryDisplay : MonoBehaviour
 
 	public void Activate()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		// Reset everything first so items gone since the last opening don't linger.
-		Slot[] array = slots;
-		foreach (Slot slot in array)
+		foreach (Slot slot in slots)
 		{
 			slot.Clear();
 		}
@@ -58,7 +57,7 @@ public class InventoryDisplay : MonoBehaviour
 		for (int j = 0; j < items.Count; j++)
 		{
 			// Skips null or destroyed items; an item fills every slot whose key matches.
-			if ((bool)items[j])
+			if (items[j])
 			{
 				for (int k = 0; k < slots.Length; k++)
 				{
@@ -74,7 +73,7 @@ public class InventoryDisplay : MonoBehaviour
 
 	public void DeActivate()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		AudioManager.Instance.PlaySFX("inventory_close");
 	}
 
@@ -99,7 +98,7 @@ public class InventoryDisplay : MonoBehaviour
 		// Empty slots keep the current selection.
 		if (!slot.IsEmpty())
 		{
-			if ((bool)selected)
+			if (selected)
 			{
 				selected.DeSelect();
 			}

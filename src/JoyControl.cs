@@ -92,7 +92,7 @@ public class JoyControl : MonoBehaviour
 
     public void ReturnOrigin()
     {
-        joystick_FG.GetComponent<RectTransform>().anchoredPosition = (Vector2)new Vector3(0, 0, 1);
+        joystick_FG.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 1);
         isMoving = false;
     }
 
@@ -102,7 +102,7 @@ public class JoyControl : MonoBehaviour
     {
         // Force only while the stick is off centre and a drag is active; animation still updates
         // every step.
-        if (!joystick_FG.GetComponent<RectTransform>().anchoredPosition.Equals((object)Vector2.zero) && isMoving)
+        if (!joystick_FG.GetComponent<RectTransform>().anchoredPosition.Equals(Vector2.zero) && isMoving)
         { // if joystick foreground is not in the middle
             character.GetComponent<Rigidbody2D>().AddForce(CharacterManager.instance.direction * CharacterManager.instance.movementSpeed);
         }

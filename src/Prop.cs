@@ -129,7 +129,7 @@ public class Prop : InteractableObject
 		// not fit stays in the prop.
 		foreach (var item in itemContained.ToArray())
 		{
-			var itemComponent = (ItemBase)item.GetComponent<ItemBase>();
+			var itemComponent = item.GetComponent<ItemBase>();
 			if( CharacterManager.instance.inventory.AddItem(itemComponent) )
 			{
 				Notification.Instance.Notify(string.Format(LocalizeManager.Instance.GetLocalizeText(pickUpKey)[0], itemComponent.itemName), itemComponent.key);
@@ -247,8 +247,7 @@ public class Prop : InteractableObject
    [ExecuteInEditMode]
     public PropModel SaveModel()
     {
-        PropModel model;
-        model = new PropModel();
+        PropModel model = new PropModel();
         
         model.interacted = interacted;
         model.variation = variation;

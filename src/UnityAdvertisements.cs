@@ -43,8 +43,7 @@ public class UnityAdvertisements : SingletonTemplate<UnityAdvertisements>
             yield return null;
         }
 
-        ShowAdPlacementContent ad = null;
-        ad = Monetization.GetPlacementContent(rewardedPlacementID) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(rewardedPlacementID) as ShowAdPlacementContent;
 
         // Content that is not a show-ad placement is skipped and the callback is never called.
         if (ad != null)
