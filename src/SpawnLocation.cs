@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Has no behaviour of its own. Start and Update are empty.
 /// </summary>
-public class SpawnLocaation : MonoBehaviour
+public class SpawnLocation : MonoBehaviour
 {
 	void Start()
 	{
