@@ -13,7 +13,7 @@ public class BloodEffect : MonoBehaviour
     private AudioSource audioSource;
 
     public float pulseRate;
-    private IEnumerator pulseCorutine;
+    private IEnumerator pulseCoroutine;
     private bool pulsing;
     private SoundObject sound;
 
@@ -23,7 +23,7 @@ public class BloodEffect : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         // One enumerator is reused, so a restart resumes from where it stopped instead of
         // resetting alpha.
-        pulseCorutine = this.Pulse();
+        pulseCoroutine = this.Pulse();
     }
 
     void Start()
@@ -90,7 +90,7 @@ public class BloodEffect : MonoBehaviour
         if (!pulsing)
         {
             Debug.Log("BloodEffect: Start pulsing");
-            this.StartCoroutine(pulseCorutine);
+            this.StartCoroutine(pulseCoroutine);
             pulsing = true;
         }
     }
@@ -98,7 +98,7 @@ public class BloodEffect : MonoBehaviour
     private void StopPulsing()
     {
         Debug.Log("BloodEffect: Stop pulsing");
-        StopCoroutine(pulseCorutine);
+        StopCoroutine(pulseCoroutine);
         pulsing = false;
     }
 

@@ -97,7 +97,7 @@ public class CharacterManager : MonoBehaviour
         wait = 3f;
     }
 
-    public void TurnOffLIght(bool silent = false)
+    public void TurnOffLight(bool silent = false)
     {
         flashLightOn = false;
         if (silent == false)
@@ -105,7 +105,7 @@ public class CharacterManager : MonoBehaviour
             AudioManager.Instance.PlaySFX("torchlight_off");
         }
     }
-    public void TurnOnLIght(bool silent = false)
+    public void TurnOnLight(bool silent = false)
     {
         flashLightOn = true;
         if (silent == false)

@@ -16,7 +16,7 @@ public class DialogueBehaviour : PlayableBehaviour
     public string sceneName;
 
     Dialogue dialogue;
-    bool hasDialougeLoaded;
+    bool hasDialogueLoaded;
 
     [HideInInspector]
     public PlayableDirector playableDirector;
@@ -46,10 +46,10 @@ public class DialogueBehaviour : PlayableBehaviour
         dialogue = playerData as Dialogue;
 
         // On the first frame the director is halted once, so the timeline waits at the dialogue.
-        if (!hasDialougeLoaded)
+        if (!hasDialogueLoaded)
         {
             playableDirector.Pause();
-            hasDialougeLoaded = true;
+            hasDialogueLoaded = true;
         }
 
         base.ProcessFrame(playable, info, playerData);

@@ -49,10 +49,10 @@ public class Enemy : MonoBehaviour
     public void PlayWalkSFX()
     {
         int iRnd = Random.Range(1, 4);
-        Vector3 temp = transform.position;
+        Vector3 soundPos = transform.position;
         // Fixed depth for the sound source so 3D falloff is the same wherever the enemy stands.
-        temp.z = -9.647237f;
-        AudioManager.Instance.PlaySFX3D(footstepSFXName + iRnd, temp, 0f, 15f);
+        soundPos.z = -9.647237f;
+        AudioManager.Instance.PlaySFX3D(footstepSFXName + iRnd, soundPos, 0f, 15f);
     }
 
     public Vector3 CalculateSteering(Vector2 desiredView)
@@ -81,10 +81,10 @@ public class Enemy : MonoBehaviour
         {
             if (hits[i])
             {
-                float temp = hits[i].distance / avoidanceDistance;
+                float distanceRatio = hits[i].distance / avoidanceDistance;
                 // The push grows as a hit gets nearer: a hit at half the distance adds half the
                 // force along the normal.
-                steering += hits[i].normal * avoidanceForce * (1 - temp);
+                steering += hits[i].normal * avoidanceForce * (1 - distanceRatio);
             }
         }
 

@@ -25,14 +25,14 @@ public class Escape : InteractableObject
 		// pass, 3:19 and 4:20 fail.
 		int hour = GameManager.Instance.hours;
 		float min = GameManager.Instance.mins;
-		int hourNow = GameManager.Instance.helpHour;
-		int minNow = GameManager.Instance.helpMin;
+		int helpHour = GameManager.Instance.helpHour;
+		int helpMin = GameManager.Instance.helpMin;
 
 		// Is the heli close enough?
-		if (hour == hourNow || hour == (hourNow + 1) % 24)
+		if (hour == helpHour || hour == (helpHour + 1) % 24)
 		{
 			// From helpMin in the first hour, before helpMin in the second
-			if(hour == hourNow ? min >= minNow : min < minNow)
+			if(hour == helpHour ? min >= helpMin : min < helpMin)
 			{
 				// Player has the key
 				if (CharacterManager.instance.inventory.HasItem(keyID))

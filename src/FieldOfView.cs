@@ -49,9 +49,9 @@ public class FieldOfView : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float temp = maxViewRadius - minViewRadius;
+        float radiusRange = maxViewRadius - minViewRadius;
         // Radius scales linearly with battery: min 1, max 2, battery 50 gives 1 + 0.5 × 1 = 1.5.
-        currentViewRadius = minViewRadius + (CharacterManager.instance.batteryLife / 100) * temp;
+        currentViewRadius = minViewRadius + (CharacterManager.instance.batteryLife / 100) * radiusRange;
         DrawFieldOfView();
     }
 
@@ -71,10 +71,10 @@ public class FieldOfView : MonoBehaviour
             ViewCastInfo newViewCast = ViewCast(angle);
             if (i > 0)
             {
-                bool edgeDsDetected = Mathf.Abs(oldViewCast.distance - newViewCast.distance) > raycastEdgeDistanceThreshold;
+                bool edgeDstThresholdExceeded = Mathf.Abs(oldViewCast.distance - newViewCast.distance) > raycastEdgeDistanceThreshold;
                 // A hit/miss change or a jump in hit distance means an obstacle edge lies between
                 // these two rays, so it is refined by bisection.
-                if (oldViewCast.hit != newViewCast.hit || (oldViewCast.hit && newViewCast.hit && edgeDsDetected))
+                if (oldViewCast.hit != newViewCast.hit || (oldViewCast.hit && newViewCast.hit && edgeDstThresholdExceeded))
                 {
                     RayCastObstacleEdgeInfo edge = FindEdge(oldViewCast, newViewCast);
                     // Zero marks a side that bisection never narrowed, so it is left out.
@@ -133,10 +133,10 @@ public class FieldOfView : MonoBehaviour
         {
             float angle = (minAngle + maxAngle) / 2;
             ViewCastInfo newViewCast = ViewCast(angle);
-            bool edgeDstThresholdExeeded = Mathf.Abs(minViewCast.distance - newViewCast.distance) > raycastEdgeDistanceThreshold;
+            bool edgeDstThresholdExceeded = Mathf.Abs(minViewCast.distance - newViewCast.distance) > raycastEdgeDistanceThreshold;
             // Same hit state with no distance jump means the edge is still further toward
             // maxAngle.
-            if (newViewCast.hit == minViewCast.hit && !edgeDstThresholdExeeded)
+            if (newViewCast.hit == minViewCast.hit && !edgeDstThresholdExceeded)
             {
                 minAngle = angle;
                 minPoint = newViewCast.point;
@@ -173,10 +173,10 @@ public class FieldOfView : MonoBehaviour
             // In 2D the sprite faces along transform.up, so the cone is measured from that.
             if (Vector3.Angle(transform.up, dirToTarget) < viewAngle / 2) // transform.forward => for 2d, uses transform.up instead!
             {
-                float distTotargetdist = Vector3.Distance(transform.position, target.position);
+                float dstToTarget = Vector3.Distance(transform.position, target.position);
                 // A target counts as visible only when no obstacle lies on the straight line to
                 // it.
-                if (!Physics2D.Raycast(transform.position, dirToTarget, distTotargetdist, obstacleMask))
+                if (!Physics2D.Raycast(transform.position, dirToTarget, dstToTarget, obstacleMask))
                 {
                     visibleTargets.Add(target);
                 }

@@ -62,7 +62,7 @@ public class GameManager : SingletonTemplate<GameManager>
     // Needed Components
     public GameObject fade;
 
-    #region Singleton
+    #region SceneTransition
     private IEnumerator SceneTransition(string sceneName)
     {
         fade.SetActive(true);

@@ -67,12 +67,12 @@ public class GamePlayButtonControls : MonoBehaviour
     {
         if (lightToggler)
         {
-            CharacterManager.instance.TurnOffLIght(false);
+            CharacterManager.instance.TurnOffLight(false);
             TurnOffLight();
         }
         else if (!lightToggler)
         {
-            CharacterManager.instance.TurnOnLIght(false);
+            CharacterManager.instance.TurnOnLight(false);
             TurnOnLight();
         }
     }

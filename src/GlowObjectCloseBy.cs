@@ -37,10 +37,10 @@ public class GlowObjectCloseBy : MonoBehaviour
         }
         else if ((triggerObjectLayer & lightLayer.value) != 0)
         {
-            RoomLight io = collision.GetComponent<RoomLight>();
-            if (io)
+            RoomLight roomLight = collision.GetComponent<RoomLight>();
+            if (roomLight)
             {
-                io.Glow();
+                roomLight.Glow();
             }
         }
     }
@@ -58,10 +58,10 @@ public class GlowObjectCloseBy : MonoBehaviour
         }
         else if ((triggerObjectLayer & lightLayer.value) != 0)
         {
-            RoomLight io = collision.GetComponent<RoomLight>();
-            if (io)
+            RoomLight roomLight = collision.GetComponent<RoomLight>();
+            if (roomLight)
             {
-                io.Unglow();
+                roomLight.Unglow();
             }
         }
     }

@@ -19,14 +19,14 @@ public class Inventory : MonoBehaviour
 	{
 		bool pickedItem = false;
 
-		int hasItem;
+		int index;
 		// Matching by name lets a new copy join an existing entry. If AddStack refuses, the pickup
 		// fails and PickUp is not called.
-		if((hasItem =HasItem(_item)) >= 0)
+		if((index =IndexOfItem(_item)) >= 0)
 		{
 			Debug.Log("HAS ITEM!");
 			
-			if(items[hasItem].AddStack() == true)
+			if(items[index].AddStack() == true)
 			{
 				pickedItem = true;
 			}
@@ -88,7 +88,7 @@ public class Inventory : MonoBehaviour
 	public bool CheckForItem(ItemBase _item)
 	{
 		// For use when use item
-		if(HasItem(_item) >= 0)
+		if(IndexOfItem(_item) >= 0)
 		{
 			return true;
 		}
@@ -110,7 +110,7 @@ public class Inventory : MonoBehaviour
     /// <summary>
     /// Returns the list index of the first item with the same GameObject name, or -1.
     /// </summary>
-    int HasItem(ItemBase _item)
+    int IndexOfItem(ItemBase _item)
 	{
 		for (int i = 0; i < items.Count; i++)
 		{

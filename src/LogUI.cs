@@ -60,13 +60,13 @@ public class LogUI : SingletonTemplate<LogUI>
 
     private string AddText(string subject, string location, string body)
     {
-        string temp = string.Empty;
+        string entry = string.Empty;
 
         // Subject and location use only the first localized string, while the body joins all of
         // its strings with spaces.
-        temp += string.Format(@"<size=70>{0}</size>" + "\n", LocalizeManager.Instance.GetLocalizeText(subject)[0]);
-        temp += string.Format(@"<color=#868585><size=40>{0}</size></color>" + "\n\n", LocalizeManager.Instance.GetLocalizeText(location)[0]);
-        temp += "<size=35>";
+        entry += string.Format(@"<size=70>{0}</size>" + "\n", LocalizeManager.Instance.GetLocalizeText(subject)[0]);
+        entry += string.Format(@"<color=#868585><size=40>{0}</size></color>" + "\n\n", LocalizeManager.Instance.GetLocalizeText(location)[0]);
+        entry += "<size=35>";
 
         var bodytext = LocalizeManager.Instance.GetLocalizeText(body);
 
@@ -75,15 +75,15 @@ public class LogUI : SingletonTemplate<LogUI>
             // Localized text stores line breaks as a literal backslash-n, which is turned into a
             // real newline here.
             string fixText = item.Replace(@"\n", "\n");
-            temp += fixText + " ";
+            entry += fixText + " ";
         }
 
-        temp += "</size>";
+        entry += "</size>";
 
         // These blank lines separate one entry from the next.
-        temp += "\n\n\n\n\n";
+        entry += "\n\n\n\n\n";
 
-        return temp;
+        return entry;
     }
 
 }

@@ -162,9 +162,9 @@ public class NZBehaviour : MonoBehaviour
         if (CharacterManager.instance.batteryLife <= 0 || activeState == States.HIDE || !CharacterManager.instance.flashLightOn)
             return;
 
-        Vector3 directionToEnemey = transform.position - player.transform.position;
+        Vector3 directionToEnemy = transform.position - player.transform.position;
         float viewRadius = player.GetComponent<FieldOfView>().currentViewRadius;
-        float distSqr = directionToEnemey.sqrMagnitude;
+        float distSqr = directionToEnemy.sqrMagnitude;
 
         // Distance test first, with squared values; a light radius of 6 compares against 36.
         if (distSqr <= viewRadius * viewRadius)
@@ -174,14 +174,14 @@ public class NZBehaviour : MonoBehaviour
 
             // Inside the cone when the angle from the light's direction is at most half the full
             // view angle, e.g. 30 degrees for a 60 degree cone.
-            if (Vector2.Angle(CharacterManager.instance.direction, directionToEnemey.normalized) <= viewAngle * .5f)
+            if (Vector2.Angle(CharacterManager.instance.direction, directionToEnemy.normalized) <= viewAngle * .5f)
             {
                 // A negative dot product means the enemy faces against the light's direction,
                 // toward the player, so it only reacts when it can see the light.
                 if (Vector2.Dot(CharacterManager.instance.direction, GetComponent<Enemy>().view) < 0)
                 {
                     // The ray is limited to the light's radius and the enemy layer mask.
-                    RaycastHit2D hit = Physics2D.Raycast(CharacterManager.instance.transform.position, directionToEnemey.normalized, viewRadius, enemyLayer.value);
+                    RaycastHit2D hit = Physics2D.Raycast(CharacterManager.instance.transform.position, directionToEnemy.normalized, viewRadius, enemyLayer.value);
 
                     if (hit)
                     {
@@ -198,7 +198,7 @@ public class NZBehaviour : MonoBehaviour
                             // light stays on it.
                             cower.cowerTimer = GetComponent<Enemy>().cowerDuration;
                             // Turns the enemy to face the player.
-                            GetComponent<Enemy>().view = (directionToEnemey * -1).normalized;
+                            GetComponent<Enemy>().view = (directionToEnemy * -1).normalized;
                         }
                     }
                 }

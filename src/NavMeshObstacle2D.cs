@@ -31,9 +31,9 @@ public class NavMeshObstacle2D : MonoBehaviour
 
         if (autoScale)
         {
-            // v1 is the parent scale per axis (lossy divided by local). The local scale must not
+            // The parent scale per axis (lossy divided by local). The local scale must not
             // be zero on any axis.
-            Vector3 v1 = new Vector3(
+            Vector3 parentScale = new Vector3(
                 transform.lossyScale.x / transform.localScale.x,
                 transform.lossyScale.y / transform.localScale.y,
                 transform.lossyScale.z / transform.localScale.z
@@ -42,16 +42,16 @@ public class NavMeshObstacle2D : MonoBehaviour
             // Collider2D bounds are in world space, so size ends up as bounds divided by local
             // scale. For example, a width of 4 with local scale 2 gives 2. This object needs a
             // Collider2D.
-            Vector3 tmp = GetComponent<Collider2D>().bounds.size;
-            Vector3 v2 = new Vector3(
-                tmp.x / transform.lossyScale.x,
-                tmp.y / transform.lossyScale.y,
-                tmp.z / transform.lossyScale.z
+            Vector3 boundsSize = GetComponent<Collider2D>().bounds.size;
+            Vector3 localSize = new Vector3(
+                boundsSize.x / transform.lossyScale.x,
+                boundsSize.y / transform.lossyScale.y,
+                boundsSize.z / transform.lossyScale.z
                 );
 
-            size = Vector3.Scale(v1, v2);
+            size = Vector3.Scale(parentScale, localSize);
 
-            center = Vector3.Scale(v1,GetComponent<Collider2D>().offset) + new Vector3(
+            center = Vector3.Scale(parentScale,GetComponent<Collider2D>().offset) + new Vector3(
                 offset.x / transform.localScale.x,
                 offset.y / transform.localScale.y,
                 offset.z / transform.localScale.z

@@ -69,9 +69,9 @@ public class RoomLight : MonoBehaviour
         // this call does not matter.
         visualizerName = gameObject.name;
     }
-    public void SetTriggerOn(bool newBoolean)
+    public void SetTriggerOn(bool on)
     {
-        triggerOn = newBoolean;
+        triggerOn = on;
     }
 
     // Update is called once per frame
