@@ -93,9 +93,9 @@ public class CZBehaviour : MonoBehaviour
                 break;
             case States.CHASE:
                 {
-                    Vector3 targetDirection = player.transform.position;
-                    Vector3 enemyDirection = transform.position;
-                    float distSqr = (targetDirection - enemyDirection).sqrMagnitude;
+                    Vector3 targetPosition = player.transform.position;
+                    Vector3 enemyPosition = transform.position;
+                    float distSqr = (targetPosition - enemyPosition).sqrMagnitude;
 
                     // When in attack range and also out of sight, both checks fire in one frame
                     // and the second change to IDLE wins.
@@ -112,9 +112,9 @@ public class CZBehaviour : MonoBehaviour
                 break;
             case States.ATTACK:
                 {
-                    Vector3 targetDirection = player.transform.position;
-                    Vector3 enemyDirection = transform.position;
-                    float distSqr = (targetDirection - enemyDirection).sqrMagnitude;
+                    Vector3 targetPosition = player.transform.position;
+                    Vector3 enemyPosition = transform.position;
+                    float distSqr = (targetPosition - enemyPosition).sqrMagnitude;
 
                     if (distSqr > enemyInfo.attackRange * enemyInfo.attackRange)
                     {

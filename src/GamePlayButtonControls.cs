@@ -42,24 +42,24 @@ public class GamePlayButtonControls : MonoBehaviour
         }
     }
 
-    private float GetMinY(Image skillsImage)
+    private float GetMinY(Image image)
     {
-        return skillsImage.rectTransform.position.y - skillsImage.rectTransform.sizeDelta.y;
+        return image.rectTransform.position.y - image.rectTransform.sizeDelta.y;
     }
 
-    private float GetMinX(Image skillsImage)
+    private float GetMinX(Image image)
     {
-        return skillsImage.rectTransform.position.x - skillsImage.rectTransform.sizeDelta.x;
+        return image.rectTransform.position.x - image.rectTransform.sizeDelta.x;
     }
 
-    private float GetMaxY(Image skillsImage)
+    private float GetMaxY(Image image)
     {
-        return skillsImage.rectTransform.position.y + skillsImage.rectTransform.sizeDelta.y;
+        return image.rectTransform.position.y + image.rectTransform.sizeDelta.y;
     }
 
-    private float GetMaxX(Image skillsImage)
+    private float GetMaxX(Image image)
     {
-        return skillsImage.rectTransform.position.x + skillsImage.rectTransform.sizeDelta.x;
+        return image.rectTransform.position.x + image.rectTransform.sizeDelta.x;
     }
 
 

@@ -98,9 +98,9 @@ public class NZBehaviour : MonoBehaviour
                 break;
             case States.CHASE:
                 {
-                    Vector3 targetDirection = player.transform.position;
-                    Vector3 enemyDirection = transform.position;
-                    float distSqr = (targetDirection - enemyDirection).sqrMagnitude;
+                    Vector3 targetPosition = player.transform.position;
+                    Vector3 enemyPosition = transform.position;
+                    float distSqr = (targetPosition - enemyPosition).sqrMagnitude;
 
                     // If attack range and lost sight both hold in one frame, the change to IDLE
                     // happens last and wins.
@@ -127,9 +127,9 @@ public class NZBehaviour : MonoBehaviour
                 break;
             case States.ATTACK:
                 {
-                    Vector3 targetDirection = player.transform.position;
-                    Vector3 enemyDirection = transform.position;
-                    float distSqr = (targetDirection - enemyDirection).sqrMagnitude;
+                    Vector3 targetPosition = player.transform.position;
+                    Vector3 enemyPosition = transform.position;
+                    float distSqr = (targetPosition - enemyPosition).sqrMagnitude;
 
                     if (distSqr > enemyInfo.attackRange * enemyInfo.attackRange)
                     {
